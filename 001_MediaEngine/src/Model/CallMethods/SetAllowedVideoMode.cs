@@ -1,0 +1,15 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.CallMethods
+{
+    /// <summary>
+    /// Wire name drops the "Set" prefix; the value is a DVMediaMode.
+    /// </summary>
+    [RmepPayload(request = "ICall_AllowedVideoMode")]
+    public struct SetAllowedVideoMode
+    {
+        public string CallID;
+        public DVMediaMode AllowedVideoMode;
+    }
+}

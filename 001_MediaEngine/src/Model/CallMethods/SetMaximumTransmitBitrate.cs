@@ -1,0 +1,15 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.CallMethods
+{
+    /// <summary>
+    /// Wire name drops the "Set" prefix; OnCallState echoes the value.
+    /// </summary>
+    [RmepPayload(request = "ICall_MaximumTransmitBitrate")]
+    public struct SetMaximumTransmitBitrate
+    {
+        public string CallID;
+        public int MaximumTransmitBitrate;
+    }
+}

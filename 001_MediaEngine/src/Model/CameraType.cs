@@ -1,0 +1,19 @@
+using Microsoft.Win32;
+using MediaEngine.Logging;
+using MediaEngine.RMEP;
+using MediaEngine.Utils;
+using Newtonsoft.Json;
+using CdiConversion;
+
+namespace MediaEngine.Model
+{
+    /// <summary>
+    /// Enum ordinals follow declaration order.
+    /// </summary>
+    public enum CameraType
+    {
+        FRONT,
+        BACK,
+        VIDEO_FILE_SOURCE
+    }
+}

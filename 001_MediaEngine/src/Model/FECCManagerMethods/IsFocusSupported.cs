@@ -1,0 +1,15 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.FECCManagerMethods
+{
+    /// <summary>
+    /// Capability query for one video source on the call.
+    /// </summary>
+    [RmepPayload(request = "IFECCManager_IsFocusSupported")]
+    public struct IsFocusSupported
+    {
+        public string CallID;
+        public byte VideoSourceID;
+    }
+}

@@ -1,0 +1,14 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.FECCManagerMethods
+{
+    /// <summary>
+    /// Reply paired with its request by the shared message name.
+    /// </summary>
+    [RmepPayload(reply = "IFECCManager_IsMotionVideoSupported")]
+    public struct IsMotionVideoSupportedReply
+    {
+        public bool IsMotionVideoSupported;
+    }
+}
