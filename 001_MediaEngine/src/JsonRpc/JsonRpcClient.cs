@@ -11,9 +11,6 @@ namespace MediaEngine.JsonRpc
     using MediaEngine.Utils;
     using Newtonsoft.Json;
 
-    public delegate void ResponseEventHandler(JsonRpcClient client, JsonRpcResponse response, JsonRpcRequest request);
-    public delegate void ReconnectEventHandler(JsonRpcClient client);
-
     public class JsonRpcClient
     {
         #region Public methods
@@ -78,7 +75,9 @@ namespace MediaEngine.JsonRpc
                         // in the server, causing parsing errors. Data read to this stream JsonRpcRequest.java
                         // read methods is not related to a C# Pipestream built on top of it. Added this later
                         // to fix existing bug but does not fully fix MDW-7054 and MDW-7055.
-                        pipe.ReadMode = PipeTransmissionMode.Message;
+                        // Unix pipes have byte mode only; JsonRpcPipeFraming delimits the messages.
+                        if (!JsonRpcPipeFraming.IsUnix)
+                            pipe.ReadMode = PipeTransmissionMode.Message;
                     }
 
                     // A new table on each connect, so responses to requests from an earlier
@@ -165,7 +164,10 @@ namespace MediaEngine.JsonRpc
 
                         string serializedRequest = request.Serialize();
                         byte[] b = Encoding.UTF8.GetBytes(serializedRequest);
-                        pipe.Write(b, 0, b.Length);
+                        if (JsonRpcPipeFraming.IsUnix)
+                            JsonRpcPipeFraming.Write(pipe, b);
+                        else
+                            pipe.Write(b, 0, b.Length);
                         // A request is tracked only after the write succeeds; notifications
                         // without an id get no response handling.
                         if (request.Id != null)
@@ -206,7 +208,14 @@ namespace MediaEngine.JsonRpc
                         {
                             // In message mode a single message can be longer than the buffer, so
                             // reading goes on until IsMessageComplete.
-                            do
+                            if (JsonRpcPipeFraming.IsUnix)
+                            {
+                                byte[] message = JsonRpcPipeFraming.Read(pipe);
+                                done = message == null;
+                                if (!done)
+                                    ms.Write(message, 0, message.Length);
+                            }
+                            else do
                             {
                                 byte[] data0 = new byte[1024];
                                 int count = pipe.Read(data0, 0, data0.Length);

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.IO.Pipes;
+using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
@@ -192,6 +193,12 @@ namespace MediaEngine.JsonRpc
 
     private ConcurrentDictionary<string, ClientRequestEventHandler> requestHandlers;
 
+    [DllImport("libc")]
+    private static extern uint geteuid();
+
+    [DllImport("libc")]
+    private static extern int chmod(string path, uint mode);
+
     public event ClientConnectedEventHandler OnClientConnected;
     public event ClientDisconnectedEventHandler OnClientDisconnected;
 
@@ -224,30 +231,44 @@ namespace MediaEngine.JsonRpc
       {
         try
         {
-          var pipeSecurity = new PipeSecurity();
-
-          // Give current user full control over the Pipe
-          var user = WindowsIdentity.GetCurrent().User;
-          pipeSecurity.AddAccessRule(new PipeAccessRule(user, PipeAccessRights.FullControl, AccessControlType.Allow));
-
-          var localSystem = new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null);
-          // Only when running as LocalSystem can ordinary logged-on users open the pipe; otherwise
-          // only the current user has access.
-          if (user == localSystem)
+          NamedPipeServerStream pipe;
+          if (JsonRpcPipeFraming.IsUnix)
           {
-            // If LocalSystem is the current user (e.g. we are a system service)
-            // give Authenticated Users read/write access over the Pipe
-            var authenticatedUsers = new SecurityIdentifier(
-              WellKnownSidType.AuthenticatedUserSid, null);
-            pipeSecurity.AddAccessRule(new PipeAccessRule(
-              authenticatedUsers, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+            // Mono has no message mode, PipeSecurity or WindowsIdentity.User: the pipe is a Unix
+            // socket in byte mode (JsonRpcPipeFraming), and when the service runs as root every
+            // local user may connect, as the ACL below lets Authenticated Users in.
+            pipe = new NamedPipeServerStream(pipeName, PipeDirection.InOut,
+              NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+            if (geteuid() == 0)
+              chmod(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + pipeName), Convert.ToUInt32("666", 8));
           }
+          else
+          {
+            var pipeSecurity = new PipeSecurity();
 
-          // Message mode is what lets Receive use IsMessageComplete to find where each request
-          // ends.
-          NamedPipeServerStream pipe = new NamedPipeServerStream(pipeName, 
-            PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, 
-            PipeTransmissionMode.Message, PipeOptions.Asynchronous, 1024, 1024, pipeSecurity);
+            // Give current user full control over the Pipe
+            var user = WindowsIdentity.GetCurrent().User;
+            pipeSecurity.AddAccessRule(new PipeAccessRule(user, PipeAccessRights.FullControl, AccessControlType.Allow));
+
+            var localSystem = new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null);
+            // Only when running as LocalSystem can ordinary logged-on users open the pipe; otherwise
+            // only the current user has access.
+            if (user == localSystem)
+            {
+              // If LocalSystem is the current user (e.g. we are a system service)
+              // give Authenticated Users read/write access over the Pipe
+              var authenticatedUsers = new SecurityIdentifier(
+                WellKnownSidType.AuthenticatedUserSid, null);
+              pipeSecurity.AddAccessRule(new PipeAccessRule(
+                authenticatedUsers, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+            }
+
+            // Message mode is what lets Receive use IsMessageComplete to find where each request
+            // ends.
+            pipe = new NamedPipeServerStream(pipeName, 
+              PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, 
+              PipeTransmissionMode.Message, PipeOptions.Asynchronous, 1024, 1024, pipeSecurity);
+          }
 
           logger.Debug("Waiting for client connection.");
           // Kept so Stop can dispose the pending pipe, which makes WaitForConnection throw and
@@ -328,8 +349,15 @@ namespace MediaEngine.JsonRpc
         {          
           using (MemoryStream ms = new MemoryStream())
           {
+            if (JsonRpcPipeFraming.IsUnix)
+            {
+              byte[] message = JsonRpcPipeFraming.Read(pipe);
+              done = message == null;
+              if (!done)
+                ms.Write(message, 0, message.Length);
+            }
             // Read the message until we have received all of it
-            do
+            else do
             {
               // As packets might be bigger than the buffer we need to loop every time
               byte[] buffer = new byte[1024];
@@ -404,7 +432,10 @@ namespace MediaEngine.JsonRpc
                   string jsonText = resp.Serialize();
                   byte[] data = Encoding.UTF8.GetBytes(jsonText);
                   // One Write per reply, so the client receives it as a single pipe message.
-                  pipe.Write(data, 0, data.Length);
+                  if (JsonRpcPipeFraming.IsUnix)
+                    JsonRpcPipeFraming.Write(pipe, data);
+                  else
+                    pipe.Write(data, 0, data.Length);
                 }
               }
               catch (Exception ex)

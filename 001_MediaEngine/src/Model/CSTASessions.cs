@@ -3,6 +3,7 @@ namespace MediaEngine.Model
     using MediaEngine.RMEP;
 	using System;
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
 	using Newtonsoft.Json;
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace MediaEngine.Model
     /// <summary>
     /// The Ex struct is sent with the parent handle widened to 64 bits like the window handle.
     /// </summary>
-    [RmepPayload(request = "ICall_VideoWindowHandle")]
+    [RmepPayload(request = "IMediaCall_VideoWindowHandle")]
     public struct CallSetVideoWindowHandleEx
     {
         public string CallID;

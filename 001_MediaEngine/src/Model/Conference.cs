@@ -47,9 +47,10 @@ namespace MediaEngine.Model
         internal void OnRemoved()
         {
             // The class-registry entry is removed by ID, so ID must not change between creation
-            // and removal or the stale entry stays behind.
+            // and removal or the stale entry stays behind. The participants go with it.
             RemoveFromClassRegistry();
             RemoveFromGlobalRegistries();
+            Participants.OnRemoved();
         }
 
         #region Class Registry

@@ -847,8 +847,9 @@ namespace MediaEngine.Model
         {
             OnNewCallAllowedState d = (OnNewCallAllowedState)notification;
 
-            // The allowed flag and reason are passed through without being stored. Only
-            // subscribers keep track of whether new calls are allowed.
+            // The allowed flag and reason are stored on Calls before subscribers are told.
+            Calls.IsNewCallAllowed = d.newState;
+            Calls.ReasonCode = d.reasonCode;
             if (_onNewCallAllowedState != null) _onNewCallAllowedState(d.newState, d.reasonCode);
             return true;
         }
@@ -894,7 +895,7 @@ namespace MediaEngine.Model
         {
             OnNewConferenceAllowedState d = (OnNewConferenceAllowedState)notification;
 
-            // Like the call variant, this is forwarded only and not stored on the endpoint.
+            // Unlike the call variant, this is forwarded only and not stored on the endpoint.
             if (_onNewConferenceAllowedState != null) _onNewConferenceAllowedState(d.newState, d.reasonCode);
             return true;
         }

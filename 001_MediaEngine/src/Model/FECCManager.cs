@@ -50,6 +50,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SetPresetsNum()
         {
+          CallID = Owner.CallID,
           PresetsNum = value
         },
         onSuccess, onError
@@ -75,6 +76,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SetDefaultVideoSourceID()
         {
+          CallID = Owner.CallID,
           DefaultVideoSourceID = value
         },
         onSuccess, onError
@@ -87,6 +89,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsPanSupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -114,6 +117,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsTiltSupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -137,6 +141,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsZoomSupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -160,6 +165,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsFocusSupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -183,6 +189,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsMotionVideoSupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -206,6 +213,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsNormalResolutionSISupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -229,6 +237,7 @@ namespace MediaEngine.Model {
     {
       var request = new IsDoubleResolutionSISupported
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 
@@ -255,6 +264,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandPTZF()
         {
+          CallID = Owner.CallID,
           command = command,
           timeOut = timeOut
         },
@@ -271,6 +281,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandPTZFStart()
         {
+          CallID = Owner.CallID,
           command = command
         },
         onSuccess, onError
@@ -282,6 +293,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandPTZFStop()
         {
+          CallID = Owner.CallID,
           command = command
         },
         onSuccess, onError
@@ -296,6 +308,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandSelectVideoSource()
         {
+          CallID = Owner.CallID,
           VideoSourceID = VideoSourceID,
           mode = mode
         },
@@ -311,6 +324,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandStorePreset()
         {
+          CallID = Owner.CallID,
           presetNumber = presetNumber
         },
         onSuccess, onError
@@ -325,6 +339,7 @@ namespace MediaEngine.Model {
       SendRequest(
         new SendCommandActivatePreset()
         {
+          CallID = Owner.CallID,
           presetNumber = presetNumber
         },
         onSuccess, onError
@@ -334,12 +349,13 @@ namespace MediaEngine.Model {
     public delegate void GetVideoSourceIDsSuccessHandler(RmepObject sender, List<byte> result);
 
     /// <summary>
-    /// The request carries no fields; it asks for every source ID the far end reports.
+    /// The request carries only the call's ID; it asks for every source ID the far end reports.
     /// </summary>
     public void GetVideoSourceIDs(GetVideoSourceIDsSuccessHandler onSuccess = null, ErrorHandler onError = null)
     {
       var request = new GetVideoSourceIDs
       {
+        CallID = Owner.CallID,
       };
 
       SendRequestGetResultInternal(request, 
@@ -367,6 +383,7 @@ namespace MediaEngine.Model {
     {
       var request = new VideoSourceName
       {
+        CallID = Owner.CallID,
         VideoSourceID = VideoSourceID,
       };
 

@@ -52,6 +52,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new IncomingPresentationMethods.SetVideoWindowHandle()
                 {
+                    CallID = Owner.CallID,
                     VideoWindowHandle = value,
                 }
                 , onSuccess
@@ -81,6 +82,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new IncomingPresentationMethods.StopPresentation()
                 {
+                    CallID = Owner.CallID,
                 }
                 , onSuccess
                 , onError

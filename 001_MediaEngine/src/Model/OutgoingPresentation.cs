@@ -42,6 +42,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.StartMonitorPresentation()
                 {
+                    CallID = Owner.CallID,
                     nMonitor = nMonitor,
                 }
                 , onSuccess
@@ -57,6 +58,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.StartWindowPresentation()
                 {
+                    CallID = Owner.CallID,
                     hWnd = hWnd,
                 }
                 , onSuccess
@@ -71,6 +73,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.StopPresentation()
                 {
+                    CallID = Owner.CallID,
                 }
                 , onSuccess
                 , onError
@@ -118,6 +121,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.ContinueMonitorPresentation()
                 {
+                    CallID = Owner.CallID,
                     nMonitor = nMonitor,
                 }
                 , onSuccess
@@ -133,6 +137,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.ContinueWindowPresentation()
                 {
+                    CallID = Owner.CallID,
                     hWnd = hWnd,
                 }
                 , onSuccess
@@ -155,6 +160,7 @@ namespace MediaEngine.Model
             SendRequestGetResultInternal(
                 new OutgoingPresentationMethods.CanBeShared()
                 {
+                    CallID = Owner.CallID,
                     hWnd = hWnd,
                 }
                 , (sender, reply) => {
@@ -188,6 +194,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.StartAreaPresentation()
                 {
+                    CallID = Owner.CallID,
                     hWnd = hWnd,
                     nLeftTopX = nLeftTopX,
                     nLeftTopY = nLeftTopY,
@@ -211,6 +218,7 @@ namespace MediaEngine.Model
             SendRequest(
                 new OutgoingPresentationMethods.ContinueAreaPresentation()
                 {
+                    CallID = Owner.CallID,
                     hWnd = hWnd,
                     nLeftTopX = nLeftTopX,
                     nLeftTopY = nLeftTopY,

@@ -3,6 +3,7 @@ namespace MediaEngine.Model
     using MediaEngine.RMEP;
 	using System;
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
 	using Newtonsoft.Json;
 
     /// <summary>
@@ -31,6 +32,7 @@ namespace MediaEngine.Model
 
         internal void OnRemoved()
         {
+            CleanupParticipantsOnDisconnected();
             RemoveFromGlobalRegistries();
         }
 
@@ -254,6 +256,8 @@ namespace MediaEngine.Model
         internal bool OnParticipantCreatedInternalHandler(Object notification)
         {
             var payload = (ParticipantsEvents.OnParticipantCreated)notification;
+            // Every conference's Participants receives this notification and takes only its own.
+            if (this.Owner.ID != payload.conference_ID) return false;
 
             // The owning Conference is passed to subscribers as the event's first argument.
             var callParentObject = this.Owner;
@@ -319,6 +323,7 @@ namespace MediaEngine.Model
         internal bool OnParticipantRemovedInternalHandler(Object notification)
         {
             var payload = (ParticipantsEvents.OnParticipantRemoved)notification;
+            if (this.Owner.ID != payload.conference_ID) return false;
 
             var callParentObject = this.Owner;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using MediaEngine.RMEP;
 using MediaEngine.Model;

@@ -78,7 +78,7 @@ namespace MediaEngine.Model
         {
             // The handle is stored locally before the request is sent, so it is updated even if
             // the request later fails.
-            call.VideoWindowHandle = videoWindowHandle;
+            call.PreviewWindowHandle = videoWindowHandle;
             // Sends a separate request type from the video window call.
             call.SendRequest(
                 new SetPreviewWindowHandleEx()

@@ -165,21 +165,21 @@ namespace MediaEngine.RMEP
         /// <summary>
         /// Checks whether the RMEP version of the connected MENG client lies within the given range.
         /// </summary>
-        /// <param name="minVersion">Minimal supported RMEP version or null if not applicable</param>
-        /// <param name="maxVersion">Maximum supported RMEP version or null if not applicable</param>
+        /// <param name="from">Minimal supported RMEP version or null if not applicable</param>
+        /// <param name="to">Maximum supported RMEP version or null if not applicable</param>
         /// <returns>return true if the version supported by the MENG client matches the specified versions</returns>
-        internal static bool CheckVersion(string minVersion, string maxVersion)
+        internal static bool CheckVersion(string from = null, string to = null)
         {
             // When no bounds are given the check passes even while disconnected.
-            if (minVersion == null && maxVersion == null)
+            if (from == null && to == null)
                 return true;
             // With at least one bound and no known remote version, the check fails.
             if (ConnectedClient == null || ConnectedClient.RemoteVersion == null)
                 return false;
             // Both bounds are inclusive; for example, remote 2.1 passes for min "2.0" and max
             // "2.1", but fails for max "2.0".
-            return (minVersion == null || ConnectedClient.RemoteVersion.CompareTo(new Version(minVersion)) >= 0) &&
-                   (maxVersion == null || ConnectedClient.RemoteVersion.CompareTo(new Version(maxVersion)) <= 0);
+            return (from == null || ConnectedClient.RemoteVersion.CompareTo(new Version(from)) >= 0) &&
+                   (to == null || ConnectedClient.RemoteVersion.CompareTo(new Version(to)) <= 0);
         }
 
         /// <summary>

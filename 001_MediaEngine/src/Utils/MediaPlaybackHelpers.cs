@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using MediaEngine.Model;
-using MediaEngine.Model.Enums;
 using MediaEngine.RMEP;
 using MediaEngine.Logging;
 using System.Diagnostics;
@@ -134,9 +133,9 @@ namespace MediaEngine.Utils
                         while (reader.Read())
                         {
                             var t = serializer.Deserialize(reader);
-                            if (t is MediaSourceMethods.StreamingMetadata)
+                            if (t is MediaEngine.Model.MediaSourceMethods.StreamingMetadata)
                             {
-                                MediaSourceMethods.StreamingMetadata metaData = (MediaSourceMethods.StreamingMetadata)t;
+                                MediaEngine.Model.MediaSourceMethods.StreamingMetadata metaData = (MediaEngine.Model.MediaSourceMethods.StreamingMetadata)t;
 
                                 // AudioFiles on playback needs to be called on a CallDispatcher thread
                                 CallDispatcher.Default.AsyncInvoke(delegate()
@@ -144,9 +143,9 @@ namespace MediaEngine.Utils
                                     result.StreamingMetadata(metaData.codec, metaData.frameDuration, null, null);
                                 });
                             }
-                            else if (t is MediaSourceMethods.StreamingFrame)
+                            else if (t is MediaEngine.Model.MediaSourceMethods.StreamingFrame)
                             {
-                                MediaSourceMethods.StreamingFrame frameData = (MediaSourceMethods.StreamingFrame)t;
+                                MediaEngine.Model.MediaSourceMethods.StreamingFrame frameData = (MediaEngine.Model.MediaSourceMethods.StreamingFrame)t;
 
                                 // AudioFiles on playback needs to be called on a CallDispatcher thread
                                 CallDispatcher.Default.AsyncInvoke(delegate()
@@ -157,7 +156,7 @@ namespace MediaEngine.Utils
                                 // so frames are queued roughly twice as fast as they play.
                                 Thread.Sleep(frameDuration / 2);
                             }
-                            else if (t is MediaSourceMethods.StreamingEnd)
+                            else if (t is MediaEngine.Model.MediaSourceMethods.StreamingEnd)
                             {
 
                                 // AudioFiles on playback needs to be called on a CallDispatcher thread

@@ -372,8 +372,8 @@ namespace MediaEngine.WMI
           Video_Receive_Resolution = newInfo.Received.VideoResolutionWidth > 0 || newInfo.Received.VideoResolutionHeight > 0 ?
               string.Format("{0} x {1}", newInfo.Received.VideoResolutionWidth, newInfo.Received.VideoResolutionHeight) : string.Empty;
           // The None constraint is published as an empty string instead of its name.
-          Video_Send_LimitedBy = !bSimulcast && (newInfo.Sent.ResolutionConstraint) != ResolutionConstraintValue.None ? newInfo.Sent.ResolutionConstraint.ToString() : string.Empty;
-          Video_Receive_LimitedBy = (newInfo.Received.ResolutionConstraint) != ResolutionConstraintValue.None ? newInfo.Received.ResolutionConstraint.ToString() : string.Empty;
+          Video_Send_LimitedBy = !bSimulcast && (newInfo.Sent.ResolutionConstraint) != ResolutionConstraintType.None ? newInfo.Sent.ResolutionConstraint.ToString() : string.Empty;
+          Video_Receive_LimitedBy = (newInfo.Received.ResolutionConstraint) != ResolutionConstraintType.None ? newInfo.Received.ResolutionConstraint.ToString() : string.Empty;
 
           string sent_codec = newInfo.Sent.VideoCodec;
           // The codec type is appended only when both the codec name and its type text are

@@ -83,6 +83,11 @@ namespace MediaEngine.WMI
 
         private static Logger logger = new Logger(typeof(WmiServer));
         /// <summary>
+        /// Mono has no WMI: there stubs/Wmi stands in for the repository, and the namespace has no
+        /// security to set.
+        /// </summary>
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+        /// <summary>
         /// Maps each connected client id to the WMI objects it has published, so that a disconnect
         /// can revoke exactly that client's objects.
         /// </summary>
@@ -190,7 +195,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             var newConnector = request.getParams<Obrotro_HDXRTConnector>();
@@ -198,7 +203,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Invalid parameters for the method {request.Method}";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}, connector={newConnector.ToString()}");
@@ -235,7 +240,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}");
@@ -270,7 +275,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             var newCall = request.getParams<Obrotro_HDXRTConnector_Call>();
@@ -278,7 +283,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Invalid parameters for the method {request.Method}";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}, call={newCall.ToString()}");
@@ -327,7 +332,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             var callId = request.getParams<string>();
@@ -335,7 +340,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Invalid parameters for the method {request.Method}";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}, callId={callId}");
@@ -375,7 +380,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             var newDevice = request.getParams<Obrotro_HDXRTConnector_Device>();
@@ -383,7 +388,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Invalid parameters for the method {request.Method}";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}, device={newDevice.ToString()}");
@@ -422,7 +427,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Request id is missing";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             // The request parameter must deserialize to the same (Device_Type, Device_UniqueId)
@@ -432,7 +437,7 @@ namespace MediaEngine.WMI
             {
                 var error = $"Invalid parameters for the method {request.Method}";
                 logger.Error(error);
-                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.ErrorCode.InvalidParams, error), request.Id);
+                return new JsonRpcResponse(new JsonRpcError(JsonRpcError.InvalidParams, error), request.Id);
             }
 
             logger.MethodEnter($"clientId={clientId}, DeviceId={deviceKey}");
@@ -504,6 +509,11 @@ namespace MediaEngine.WMI
         {
             logger.Debug($"WMI Publish: {obj}");
 
+            if (IsMono)
+            {
+                Wmi.WmiRepository.Publish(obj);
+                return;
+            }
             Instrumentation.Publish(obj);
             // Namespace security is applied after the first successful publish, because the
             // namespace is only known to exist by then. Later calls return at once through the
@@ -515,7 +525,10 @@ namespace MediaEngine.WMI
         {
             logger.Debug($"WMI Revoke: {obj}");
 
-            Instrumentation.Revoke(obj);
+            if (IsMono)
+                Wmi.WmiRepository.Revoke(obj);
+            else
+                Instrumentation.Revoke(obj);
         }
 
         //-----------------------------------------------------------------------

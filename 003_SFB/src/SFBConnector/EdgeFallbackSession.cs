@@ -64,7 +64,7 @@ namespace SFBConnector
             // test without fallback.
             switch (OfferAnswerState)
             {
-                case DVMediaCallOfferAnswerState.DVMCOA_OFFER:
+                case DVMediaCallOfferAnswerState.DVMCOAS_OfferReady:
                     // A relay candidate in the SDP offer means the relay server answered the
                     // allocation, so no fallback is needed.
                     if (IsRelayCandidate(call.CurrentOffer))
@@ -80,9 +80,9 @@ namespace SFBConnector
                         cleanup(call, OnTestCallRemovedWithFallback);
                     }
                     break;
-                case DVMediaCallOfferAnswerState.DVMCOA_IDLE:
-                case DVMediaCallOfferAnswerState.DVMCOA_ANSWER:
-                case DVMediaCallOfferAnswerState.DVMCOA_INVALID:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Idle:
+                case DVMediaCallOfferAnswerState.DVMCOAS_FinalAnswerReady:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Invalid:
                     logger.Error("Unexpected offer answer state of " + OfferAnswerState);
                     cleanup(call);
                     break;

@@ -44,19 +44,19 @@ namespace SFBConnector
         {
             logger.MethodEnter();
             ppMediaFlow = new MediaFlowExImpl(this, bstrCallId, LocalUri, bstrRemoteUri, ref mediaPlatform, mediaSettings);
-            // Required maps to enforced, supported maps to required, and anything else turns
-            // encryption off.
+            // Required offers and answers SRTP and rejects offers without it, supported offers and
+            // answers SRTP but retries without it, and anything else sets no SRTP flag.
             if (enSecurityLevel == MM_EX_SECURITY_LEVEL.MM_EX_SECL_REQUIRED)
             {
-                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_ENFORCED);
+                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_ENABLE_SRTP_OFFERS | DVMediaEncryptionPolicy.DVMEP_ENABLE_SRTP_ANSWERS | DVMediaEncryptionPolicy.DVMEP_REJECT_NON_SRTP_OFFERS);
             }
             else if (enSecurityLevel == MM_EX_SECURITY_LEVEL.MM_EX_SECL_SUPPORTED)
             {
-                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_REQUIRED);
+                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_ENABLE_SRTP_OFFERS | DVMediaEncryptionPolicy.DVMEP_ENABLE_SRTP_ANSWERS | DVMediaEncryptionPolicy.DVMEP_RETRY_WITHOUT_SRTP);
             }
             else
             {
-                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_DISABLED);
+                MediaPlatformExImpl.mediaEngine.Endpoint.Networking.SetMediaEncryptionPolicy(DVMediaEncryptionPolicy.DVMEP_INVALID);
             }
         }
 
@@ -75,7 +75,7 @@ namespace SFBConnector
             string qoe = MediaPlatformExImpl.mediaEngine.HardwareCaps.QoeXmlEndpointLine;
             // The OS attribute is marked only while connected; the prefix tells whether the remote
             // engine runs in remote mode.
-            if (mediaPlatform.client.Status == ClientStatus.CONNECTED)
+            if (mediaPlatform.client.Status == ClientStatus.Connected)
             {
                 if (mediaPlatform.client.RemoteMode)
                 {

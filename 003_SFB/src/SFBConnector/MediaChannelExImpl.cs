@@ -20,6 +20,8 @@ namespace SFBConnector
     {
         private static Logger logger = new Logger(typeof(MediaChannelExImpl));
 
+        private const int E_INVALIDARG = unchecked((int)0x80070057);
+
         private MediaCall mediaCall = null;
         private MediaPlatformExImpl mediaPlatform = null;
 
@@ -128,6 +130,7 @@ namespace SFBConnector
                         OnVideoPreviewHWNDChanged(null, IntPtr.Zero);
                     }
                 }
+                return;
             }
 
 
@@ -484,7 +487,7 @@ namespace SFBConnector
         {
             if (this.mediaCall != null)
             {
-                mediaCall.SendDTMFTone(DtmfTone, null, null);
+                mediaCall.SendDTMFTone((DTMFDigit)DtmfTone, null, null);
             }
             else
             {
@@ -720,7 +723,7 @@ namespace SFBConnector
             // Allow the mediaEvent parameter to override the logic when it is specified
             if (mediaEvent != MM_EX_MEDIA_EVENT.MM_EX_ME_STREAM_STOPPED)
             {
-                if (MediaConfig == MM_EX_MEDIA_CONFIG.MM_EX_MC_SEND_RECEIVE)
+                if (MediaConfig == MM_EX_MEDIA_CONFIG.MM_EX_MC_BIDIRECTIONAL)
                 {
                     captureEvent = renderEvent = MM_EX_MEDIA_EVENT.MM_EX_ME_STREAM_ACTIVE;
                 }
@@ -948,7 +951,7 @@ namespace SFBConnector
                 { 
                     mediaCall.SetVideoSubscriptionMode(
                         0, // default video channel
-                        videoSubscriptionMode, 
+                        (DVVideoSubcriptionMode)videoSubscriptionMode, 
                         (int)configuredVideoSourceId,
                         null, 
                         null); 
@@ -988,7 +991,7 @@ namespace SFBConnector
         private void mediaCall_OnVideoSubscriptionChanged(MediaCall caller, int videoChannel, DVVideoSubcriptionMode videoSubscriptionMode, int videoSourceId)
         {
             // Only report changes for the primary video channel
-            if (videoChannel != 0 || videoSubscriptionMode == DVVideoSubcriptionMode.DVVIDEO_SUBSCRIPTION_MODE_AUTO)
+            if (videoChannel != 0 || videoSubscriptionMode == DVVideoSubcriptionMode.DVVSM_Auto)
             {
                 logger.Debug("Subscription change will not be propagated to SfB.");
                 return;

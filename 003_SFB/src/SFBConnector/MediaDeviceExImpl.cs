@@ -64,7 +64,7 @@ namespace SFBConnector
 
             // Audio devices get audio info and an initial volume read; video capturers get video
             // info; any other type leaves the info null.
-            if (modelDevice.Type == Dv.DVDeviceType.AudioCapturer || modelDevice.Type == Dv.DVDeviceType.AudioRenderer)
+            if (modelDevice.Type == Dv.DVDeviceType.DVDT_AudioCapture || modelDevice.Type == Dv.DVDeviceType.DVDT_AudioRender)
             {
                 MediaAudioDeviceInfoExImpl deviceInfo = new MediaAudioDeviceInfoExImpl(modelDevice);
                 MediaDeviceInfoEx = deviceInfo;
@@ -72,7 +72,7 @@ namespace SFBConnector
                 UpdateVolume();
                 return;
             }
-            if (modelDevice.Type == Dv.DVDeviceType.VideoCapturer)
+            if (modelDevice.Type == Dv.DVDeviceType.DVDT_VideoCapture)
             {
                 MediaVideoDeviceInfoExImpl deviceInfo = new MediaVideoDeviceInfoExImpl(modelDevice);
                 MediaDeviceInfoEx = deviceInfo;
@@ -215,6 +215,9 @@ namespace SFBConnector
         public void GetHidDevice(out IMediaHidDeviceEx ppMediaHidDevice)
         {
             ppMediaHidDevice = null;
+            // A device that is not part of a composite device (or is a file) has no HID control.
+            if (modelDevice == null || modelDevice.CompositeIdentifier == null)
+                return;
             try
             {
                 // The dictionary indexer throws KeyNotFoundException on a miss, which is what
@@ -256,7 +259,7 @@ namespace SFBConnector
         /// </summary>
         internal void UpdateVolume()
         {
-            if (modelDevice.Type == Dv.DVDeviceType.AudioCapturer || modelDevice.Type == Dv.DVDeviceType.AudioRenderer)
+            if (modelDevice.Type == Dv.DVDeviceType.DVDT_AudioCapture || modelDevice.Type == Dv.DVDeviceType.DVDT_AudioRender)
                 modelDevice.GetVolume(delegate(RmepObject caller, int volume)
                 {
                     if (volume != -1)

@@ -38,15 +38,15 @@ namespace SFBConnector
 
             switch (device.Type)
             {
-                case DVDeviceType.AudioCapturer:
+                case DVDeviceType.DVDT_AudioCapture:
                     MediaDirection = MM_EX_MEDIA_DIRECTION.MM_EX_MD_CAPTURE;
                     MediaType = MM_EX_MEDIA_TYPE.MM_EX_MT_AUDIO;
                     break;
-                case DVDeviceType.AudioRenderer:
+                case DVDeviceType.DVDT_AudioRender:
                     MediaDirection = MM_EX_MEDIA_DIRECTION.MM_EX_MD_RENDER;
                     MediaType = MM_EX_MEDIA_TYPE.MM_EX_MT_AUDIO;
                     break;
-                case DVDeviceType.VideoCapturer:
+                case DVDeviceType.DVDT_VideoCapture:
                     MediaDirection = MM_EX_MEDIA_DIRECTION.MM_EX_MD_CAPTURE;
                     MediaType = MM_EX_MEDIA_TYPE.MM_EX_MT_VIDEO;
                     break;

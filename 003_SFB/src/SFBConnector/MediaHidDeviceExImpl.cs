@@ -340,9 +340,9 @@ namespace SFBConnector
         {
             logger.MethodEnter("Screen: " + enScreenSelect.ToString() + ", Backlight: " + enBacklight.ToString() + ", ClearDisplay: " + enClearDisplay.ToString() + ", EnableDisplay: " + enEnableDisplay.ToString());
 
-            // Unknown is what the device layer receives for NOCHANGE and for any value without a
+            // No change is what the device layer receives for NOCHANGE and for any value without a
             // case.
-            MediaEngine.Model.DVDisplayControlScreenSelect enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectUnknown;
+            MediaEngine.Model.DVDisplayControlScreenSelect enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_NO_CHANGE;
             bool vbBackLight = false;
             bool vbClearDisplay = false;
             bool vbEnableDisplay = false;
@@ -350,33 +350,33 @@ namespace SFBConnector
             switch (enScreenSelect)
             {
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_IDLE:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectIdle;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_HOME_SCREEN;
                     break;
                 // ACTIVE and INCALL both select the in-call screen.
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_ACTIVE:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectInCall;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_IN_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_READYTOCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectReadyToDial;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_READY_TO_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_OUTGOINGCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectOutgoingCall;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_OUTGOING_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_INCOMINGCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectIncomingCall;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_INCOMING_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_INCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectInCall;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_IN_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_HOLDCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectOnHoldCall;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_HOLD_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_ENDCALL:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectEndCallResult;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_END_CALL;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_SCREEN_SELECT.MM_EX_HID_LCD_SCREEN_NOCHANGE:
                 default:
-                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.DVDisplayControlScreenSelectUnknown;
+                    enScreen = MediaEngine.Model.DVDisplayControlScreenSelect.SCREEN_SELECT_NO_CHANGE;
                     break;
             }
 
@@ -426,40 +426,40 @@ namespace SFBConnector
             switch (enTextFieldType)
             {
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_CALL_STATUS:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexCallStatus;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_CALL_STATUS;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_CONVERSATION_ID:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexConversationID;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_CONVERSATION_ID;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_DATE:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexDate;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_DATE;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_DURATION:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexDuration;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_DURATION;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_LOCAL_USERNAME:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexLocalUserName;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_LOCAL_USER_NAME;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_LOCAL_USERSTATUS:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexLocalUserStatus;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_LOCAL_USER_STATUS;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_NUMBER:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexNumber;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_NUMBER;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_OTHER_PARTY_NAME:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexOtherPartyName;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_OTHER_PARTY_NAME;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_OTHER_PARTY_NUMBER:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexOtherPartyNumber;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_OTHER_PARTY_NUMBER;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_OTHER_PARTY_TITLE:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexOtherPartyTitle;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_OTHER_PARTY_TITLE;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_SUBJECT:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexSubject;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_SUBJECT;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_TIME:
-                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DVDisplayFieldSupportIndexTime;
+                    field = MediaEngine.Model.DVDisplayFieldSupportIndex.DISPLAY_FIELD_TIME;
                     break;
                 case SFB.MediaManagerEx.MM_EX_HID_LCD_TEXT_FIELD.MM_EX_HID_LCD_TEXT_FIELD_NONE:
                     break;
@@ -519,38 +519,38 @@ namespace SFBConnector
             logger.MethodEnter("Presence: " + enPresenceState.ToString());
 
             // Online is the result for any presence value without a case.
-            MediaEngine.Model.DVDeviceDisplayPresence state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceOnline;
+            MediaEngine.Model.DVDeviceDisplayPresence state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_ONLINE;
 
             switch (enPresenceState)
             {
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_AWAY:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceAway;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_AWAY;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_BUSY:
-                    // BUSY is shown as in-call.
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceInCall;
+                    // BUSY (in a call) is shown as busy.
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_BUSY;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_DND:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceDND;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_DO_NOT_DISTURB;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_IDLE:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceIdle;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_IDLE;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_IDLEBUSY:
                     // IDLEBUSY is shown the same as IDLE.
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceIdle; 
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_IDLE; 
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_NOTSET:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceUnknown;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_NOT_SET;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_OFFLINE:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceOffline;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_OFFLINE;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_ONLINE:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceOnline;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_ONLINE;
                     break;
                 case SFB.MediaManagerEx.MM_EX_PRESENCE_STATE.MM_EX_PRESENCE_STATE_ONLINEIDLE:
-                    state = MediaEngine.Model.DVDeviceDisplayPresence.DVDeviceDisplayPresenceOnlineIdle;
+                    state = MediaEngine.Model.DVDeviceDisplayPresence.PRESENCE_ONLINE_IDLE;
                     break;
             }
 

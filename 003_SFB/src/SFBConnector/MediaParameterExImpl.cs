@@ -18,7 +18,7 @@ namespace SFBConnector
 		/// Stays undefined until SetMediaParameters runs, so a call updated earlier receives the
 		/// undefined mode.
 		/// </summary>
-		private DVMediaMode MediaMode = DVMediaMode.UndefinedMediaMode;
+		private DVMediaMode MediaMode = DVMediaMode.DVMM_INVALID;
 
 		private static Logger logger = new Logger(typeof(MediaParameterExImpl));
 
@@ -49,21 +49,22 @@ namespace SFBConnector
 			Index = mediaParam.Index;
 			Type = mediaParam.Type;
 			Config = mediaParam.Config;
-			// Any config other than no-media, receive or send, including bidirectional, maps to a
-			// mode with every direction flag set.
+			// Any config other than no-media, receive or send, including bidirectional, maps to
+			// send and receive.
 			if (Config == MM_EX_MEDIA_CONFIG.MM_EX_MC_NO_ACTIVE_MEDIA)
-				MediaMode = DVMediaMode.UndefinedMediaMode;
+				MediaMode = DVMediaMode.DVMM_INVALID;
 			else if (Config == MM_EX_MEDIA_CONFIG.MM_EX_MC_RECEIVE_FROM_PEER)
-				MediaMode = DVMediaMode.UndefinedMediaMode | DVMediaMode.ReceiveOnly;
+				MediaMode = DVMediaMode.DVMM_RECVONLY;
 			else if (Config == MM_EX_MEDIA_CONFIG.MM_EX_MC_SEND_TO_PEER)
-				MediaMode = DVMediaMode.UndefinedMediaMode | DVMediaMode.SendOnly;
+				MediaMode = DVMediaMode.DVMM_SENDONLY;
 			else
-				MediaMode = DVMediaMode.UndefinedMediaMode | DVMediaMode.ReceiveOnly | DVMediaMode.SendOnly | DVMediaMode.Bidirectional;
+				MediaMode = DVMediaMode.DVMM_SENDRECV;
 
-			// The collection is read with indices 1 through Count, so index 0 is never used.
-			for (int i = 1; i <= mediaParam.OptionalProperties.Count; i++)
+			// The collection is read with indices 1 through Count, so index 0 is never used; a
+			// parameter may come without optional properties (this class's own have none).
+			for (int i = 1; mediaParam.OptionalProperties != null && i <= mediaParam.OptionalProperties.Count; i++)
 			{
-				IMediaPropertyEx property = mediaParam.OptionalProperties[i];
+				IMediaPropertyEx property = (IMediaPropertyEx)mediaParam.OptionalProperties[i];
 				var id = property.Id;
 			}
 		}
@@ -102,13 +103,13 @@ namespace SFBConnector
 		/// <returns>A cél paraméter.</returns>
 		internal static MM_EX_MEDIA_CONFIG DVMediaModeToMediaConfig(DVMediaMode mode)
 		{
-			// Only exact single values match; a combined mode such as ReceiveOnly | SendOnly falls
+			// Only exact single values match; a combined mode such as RECVONLY | SENDONLY falls
 			// through to no active media.
-			if (mode == DVMediaMode.Bidirectional)
+			if (mode == DVMediaMode.DVMM_SENDRECV)
 				return MM_EX_MEDIA_CONFIG.MM_EX_MC_BIDIRECTIONAL;
-			else if (mode == DVMediaMode.ReceiveOnly)
+			else if (mode == DVMediaMode.DVMM_RECVONLY)
 				return MM_EX_MEDIA_CONFIG.MM_EX_MC_RECEIVE_FROM_PEER;
-			else if (mode == DVMediaMode.SendOnly)
+			else if (mode == DVMediaMode.DVMM_SENDONLY)
 				return MM_EX_MEDIA_CONFIG.MM_EX_MC_SEND_TO_PEER;
 			else
 				return MM_EX_MEDIA_CONFIG.MM_EX_MC_NO_ACTIVE_MEDIA;

@@ -68,11 +68,9 @@ namespace SFBConnector
 
             switch (OfferAnswerState)
             {
-                case DVMediaCallOfferAnswerState.DVCOA_ESTABLISHED:
-                case DVMediaCallOfferAnswerState.DVCOA_ESTABLISHED_800LFON:
-                case DVMediaCallOfferAnswerState.DVCOA_ESTABLISHED_VIDEO_CONSULT:
-                case DVMediaCallOfferAnswerState.DVCOA_ESTABLISHED_VIDEO_CONSULT_PIP:
-                case DVMediaCallOfferAnswerState.DVCOA_ESTABLISHED_WAITING:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Established:
+                case DVMediaCallOfferAnswerState.DVMCOAS_EstablishedICEInProgress:
+                case DVMediaCallOfferAnswerState.DVMCOAS_EstablishedICEReinviteNeeded:
 
                     // Clears any stop requested by an earlier error or drop, so remote audio after
                     // establishment never stops the ringback.
@@ -84,8 +82,8 @@ namespace SFBConnector
                         this.mediaPlatform.blockingRingbackHelper = null;
                     return;
 
-                //If rining
-                case DVMediaCallOfferAnswerState.DVCOA_RINGING:
+                //If rining: the offer is out and the answers are awaited
+                case DVMediaCallOfferAnswerState.DVMCOAS_ProcessingAnswers:
 
                     //Only mark it if no other is currently blocking
                     if (mediaPlatform.blockingRingbackHelper != null)
@@ -99,9 +97,8 @@ namespace SFBConnector
                 
                 
                 //Either a error state or dropped
-                case DVMediaCallOfferAnswerState.DVCOA_ERROR:
-                case DVMediaCallOfferAnswerState.DVCOA_DROPPING:
-                case DVMediaCallOfferAnswerState.DVCOA_DROPPED:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Failed:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Finished:
 
                     //Stop the ringback if its not used anymore
                     this.stopRingback = true;

@@ -15,5 +15,11 @@ namespace SFB.MediaManagerEx
         MM_EX_AP_SOURCE,
         MM_EX_AP_SINK,
         MM_EX_AP_PREVIEW,
+        /// <summary>
+        /// The source of an audio channel is its microphone, that of a video channel its camera:
+        /// both name the source slot.
+        /// </summary>
+        MM_EX_AP_MIC = MM_EX_AP_SOURCE,
+        MM_EX_AP_CAMERA = MM_EX_AP_SOURCE,
     }
 }

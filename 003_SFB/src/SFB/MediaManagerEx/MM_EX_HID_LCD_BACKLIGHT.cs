@@ -10,5 +10,6 @@ namespace SFB.MediaManagerEx
         /// </summary>
         MM_EX_HID_LCD_BACKLIGHT_OFF,
         MM_EX_HID_LCD_BACKLIGHT_ON,
+        MM_EX_HID_LCD_BACKLIGHT_UNKNOWN,
     }
 }

@@ -10,5 +10,6 @@ namespace SFB.MediaManagerEx
         /// </summary>
         MM_EX_HID_LCD_CLEAR_DISPLAY_NOCLEAR,
         MM_EX_HID_LCD_CLEAR_DISPLAY_CLEAR,
+        MM_EX_HID_LCD_CLEAR_DISPLAY_UNKNOWN,
     }
 }

@@ -10,5 +10,6 @@ namespace SFB.MediaManagerEx
         /// </summary>
         MM_EX_HID_LCD_ENABLE_DISPLAY_DISABLE,
         MM_EX_HID_LCD_ENABLE_DISPLAY_ENABLE,
+        MM_EX_HID_LCD_ENABLE_DISPLAY_UNKNOWN,
     }
 }

@@ -316,7 +316,6 @@ namespace SFB.MediaManagerEx {
     /// </summary>
     [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(SFB.MediaManagerEx._IMediaChannelEventsEx), typeof(SFB.MediaManagerEx._IMediaChannelEventsEx))]
     [System.Runtime.InteropServices.TypeIdentifierAttribute("C1FE4EC2-3F26-468C-98CB-59BD405C047D", "SFB.MediaManagerEx._IMediaChannelEventsEx_Event")]
-    [System.Runtime.InteropServices.ComImport()]
     public interface _IMediaChannelEventsEx_Event {
         
         /// <summary>
@@ -538,7 +537,6 @@ namespace SFB.MediaManagerEx {
     /// </summary>
     [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(SFB.MediaManagerEx._IMediaDeviceEventsEx), typeof(SFB.MediaManagerEx._IMediaDeviceEventsEx))]
     [System.Runtime.InteropServices.TypeIdentifierAttribute("C1FE4EC2-3F26-468C-98CB-59BD405C047D", "SFB.MediaManagerEx._IMediaDeviceEventsEx_Event")]
-    [System.Runtime.InteropServices.ComImport()]
     public interface _IMediaDeviceEventsEx_Event {
         
         event SFB.MediaManagerEx._IMediaDeviceEventsEx_OnSetPropertyEventHandler OnSetProperty;

@@ -161,6 +161,9 @@ namespace SFB.MediaManagerEx {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         MM_EX_HID_INPUT_BUTTON_IMPLEMENTATION_TYPE get_ButtonImplementationType([System.Runtime.InteropServices.In] MM_EX_HID_INPUT_BUTTON enButton);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        bool get_IsLEDSupported([System.Runtime.InteropServices.In] MM_EX_HID_LED enLED);
         
         /// <summary>
         /// HasLCDScreen should be checked before the LCD text and display methods are used.

@@ -1,0 +1,16 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.SIPCallEvents
+{
+    /// <summary>
+    /// Offer of a transfer; answer it with AcceptTransfer or RejectTransfer.
+    /// </summary>
+    [RmepPayload(notify = "ISIPCallEvents_OnTransferOffered")]
+    public struct OnTransferOffered
+    {
+        public string call_CallID;
+        public string targetURL;
+        public string targetDisplayName;
+    }
+}

@@ -1,0 +1,15 @@
+using MediaEngine.RMEP;
+using Newtonsoft.Json;
+
+namespace MediaEngine.Model.TestingMethods
+{
+    /// <summary>
+    /// Version-gated test method; param2 is nullable.
+    /// </summary>
+    [RmepPayload(request = "ITesting_TestParams1")]
+    public struct TestParams1
+    {
+        public string param1;
+        public int? param2;
+    }
+}

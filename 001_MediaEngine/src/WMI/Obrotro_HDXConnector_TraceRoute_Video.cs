@@ -1,0 +1,64 @@
+using System.Text;
+using System.Management;
+using System.Management.Instrumentation;
+using MediaEngine.Model;
+using MediaEngine.Utils;
+
+namespace MediaEngine.WMI
+{
+    // Instrumentation for monitoring Video trace route.
+
+    [InstrumentationClass(InstrumentationType.Instance)]
+    public class Obrotro_HDXConnector_TraceRoute_Video 
+    {
+        #region instrumentation interfaces
+
+        public string RTC_ClientID;
+
+        public string Call_ID;
+
+        public int Hop;
+
+        public string IPAddress;
+
+        public int RTT;
+
+        public int SessionID;
+        public string SessionKey;
+        public bool Supported;
+
+        #endregion instrumentation interfaces
+        /// <summary>
+        /// Json.NET builds the service's copy of a hop through this constructor.
+        /// </summary>
+        internal Obrotro_HDXConnector_TraceRoute_Video()
+        {
+            SessionID = WMISessionIDKey.Instance.SessionID;
+            SessionKey = WMISessionIDKey.Instance.SessionKey;
+            Supported = WMISessionIDKey.Instance.Supported;   
+        }
+
+        /// <summary>
+        /// RTC_ClientID is left unset here; UpdateCallInfo assigns it through an object
+        /// initializer.
+        /// </summary>
+        internal Obrotro_HDXConnector_TraceRoute_Video(MediaCall call, ITraceRouteVideoInfo t)
+        {
+            Call_ID = call.CallID;
+            Hop = t.Hop;
+            IPAddress = t.IPAddress;
+            RTT = t.RTT;
+            SessionID = WMISessionIDKey.Instance.SessionID;
+            SessionKey = WMISessionIDKey.Instance.SessionKey;
+            Supported = WMISessionIDKey.Instance.Supported;   
+        }
+
+        public override string ToString()
+        {
+            StringBuilder strBuilder = new StringBuilder();
+            strBuilder.AppendFormat("CallID: {0}, Hop: {1}, IPAddress: {2}, RTT: {3}", Call_ID, Hop, IPAddress, RTT);
+            return strBuilder.ToString();
+        }
+
+   }
+}
