@@ -1,6 +1,5 @@
 // Part of the Media Engine stand-in (see Program.cs): requests on the endpoint's devices themselves.
-// Device volumes: each device keeps the volume last set (0-100), starting from the "Volume" of its
-// entry in the devices file, or 100.
+// Device volumes: each device keeps the volume last set (0-100), starting at 100.
 // HID controls (headsets and phones with LEDs, icons and a display): the engine drives their lights
 // and display; having no hardware, the stand-in keeps what each control shows, by composite
 // identifier, and writes it to the file "<devices file>.hid.json" after every change, where users
@@ -8,7 +7,6 @@
 // notify IEndpointEvents_OnHIDEvent {"compositeIdentifier":"hid-1","usage":720943,"on":true}
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace MediaEngineStandIn
@@ -27,8 +25,7 @@ namespace MediaEngineStandIn
             int volume;
             lock (volumes)
                 if (!volumes.TryGetValue(request["Type"] + "/" + request["UniqueId"], out volume))
-                    volume = (int?)Program.ReadDevices().Properties().SelectMany(list => list.Value as JArray ?? new JArray()).OfType<JObject>()
-                        .FirstOrDefault(d => (string)d["UniqueId"] == (string)request["UniqueId"])?["Volume"] ?? 100;
+                    volume = 100;
             return new JObject { ["GetVolume"] = volume };
         }
 

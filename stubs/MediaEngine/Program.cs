@@ -124,18 +124,28 @@ namespace MediaEngineStandIn
                 action(session);
         }
 
+        static readonly string[] DeviceLists =
+        {
+            "availableVideoInputDevices", "availableAudioInputDevices", "availableAudioOutputDevices", "availableAudioRingingDevices",
+            "prioritizedVideoInputDevices", "prioritizedAudioInputDevices", "prioritizedAudioOutputDevices", "prioritizedAudioRingingDevices",
+            "availableHIDControls"
+        };
+
         /// <summary>
-        /// The device list as the engine reports it: the device file's JSON object, or no devices.
+        /// The device lists as the engine reports them: the device file's lists; a list that the
+        /// file leaves out is empty.
         /// </summary>
         public static JObject ReadDevices()
         {
-            if (DevicesFile == null || !File.Exists(DevicesFile))
-                return new JObject();
             for (int attempt = 0; ; attempt++)
             {
                 try
                 {
-                    return JObject.Parse(File.ReadAllText(DevicesFile));
+                    JObject devices = DevicesFile != null && File.Exists(DevicesFile) ? JObject.Parse(File.ReadAllText(DevicesFile)) : new JObject();
+                    foreach (string list in DeviceLists)
+                        if (devices[list] == null)
+                            devices[list] = new JArray();
+                    return devices;
                 }
                 catch (Exception) when (attempt < 10)
                 {

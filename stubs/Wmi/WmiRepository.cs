@@ -37,15 +37,10 @@ namespace Wmi
             {
                 if (!instances.Any(o => ReferenceEquals(o, obj)))
                     instances.Add(obj);
-                Write();
                 if (refreshTimer == null)
-                    refreshTimer = new Timer(_ =>
-                    {
-                        // A failed refresh is tried again on the next tick.
-                        try { lock (instances) Write(); }
-                        catch (Exception) { }
-                    }, null, 1000, 1000);
+                    refreshTimer = new Timer(_ => Refresh(), null, 1000, 1000);
             }
+            Refresh();
         }
 
         /// <summary>
@@ -56,7 +51,20 @@ namespace Wmi
             lock (instances)
             {
                 instances.RemoveAll(o => ReferenceEquals(o, obj));
-                Write();
+            }
+            Refresh();
+        }
+
+        /// <summary>
+        /// The files are only a view of the repository: one that cannot be written now is written
+        /// on the next tick.
+        /// </summary>
+        private static void Refresh()
+        {
+            lock (instances)
+            {
+                try { Write(); }
+                catch (Exception) { }
             }
         }
 
@@ -94,10 +102,13 @@ namespace Wmi
             }
         }
 
+        /// <summary>
+        /// Read from the attribute's data: Mono's InstrumentedAttribute.NamespaceName throws.
+        /// </summary>
         private static string NamespaceOf(Type type)
         {
-            var attribute = (InstrumentedAttribute)Attribute.GetCustomAttribute(type.Assembly, typeof(InstrumentedAttribute));
-            return attribute != null && attribute.NamespaceName != null ? attribute.NamespaceName : "root\\default";
+            var attribute = type.Assembly.GetCustomAttributesData().FirstOrDefault(a => a.AttributeType == typeof(InstrumentedAttribute));
+            return attribute != null && attribute.ConstructorArguments.Count > 0 ? (string)attribute.ConstructorArguments[0].Value : "root\\default";
         }
     }
 }

@@ -42,6 +42,18 @@ namespace MediaEngine.Tests
         public void Accept() { socket = listener.AcceptSocket(); }
 
         /// <summary>
+        /// Reads the client's requests up to the next one with the given MsgId: its CSeq.
+        /// </summary>
+        public int ReadRequest(string msgId)
+        {
+            Tuple<string, int> request;
+            while ((request = ReadRequest()).Item1 != msgId)
+            {
+            }
+            return request.Item2;
+        }
+
+        /// <summary>
         /// Reads the client's next request: its MsgId and CSeq.
         /// </summary>
         public Tuple<string, int> ReadRequest()
@@ -170,14 +182,13 @@ namespace MediaEngine.Tests
 
                 Wait.Until(() => client.Status == ClientStatus.Connected);
                 Assert.Equal("2.4 \u00e9dition", client.rtmeInfo.RTMEVersion);
-                engine.ReadRequest(); // the terminal configuration
 
                 // Two requests answered in reverse order reach their own handlers.
                 string first = null, second = null;
                 RmepError? firstError = null;
                 client.SendRequest(new SetDualVideo(), (c, r) => first = "first", (c, e, info) => firstError = e, null);
                 client.SendRequest(new SetDualVideo(), (c, r) => second = "second", null, null);
-                int cseq1 = engine.ReadRequest().Item2, cseq2 = engine.ReadRequest().Item2;
+                int cseq1 = engine.ReadRequest("INetworking_SetDualVideo"), cseq2 = engine.ReadRequest("INetworking_SetDualVideo");
                 engine.Write(ScriptedEngine.Message("REPLY", "INetworking_SetDualVideo", cseq2, "{}"));
                 Wait.Until(() => second != null);
                 Assert.Null(first);
@@ -189,7 +200,7 @@ namespace MediaEngine.Tests
                 // A request still open when the engine goes away fails with DISCONNECT.
                 RmepError? error = null;
                 client.SendRequest(new SetDualVideo(), null, (c, e, info) => error = e, null);
-                engine.ReadRequest();
+                engine.ReadRequest("INetworking_SetDualVideo");
                 engine.Drop();
                 Wait.Until(() => error != null);
                 Assert.Equal(RmepError.DISCONNECT, error);

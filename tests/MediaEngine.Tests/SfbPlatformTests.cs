@@ -152,9 +152,19 @@ namespace MediaEngine.Tests
     {
         const string Connecting = "MM_EX_VDI_PAIRING_STATE_CONNECTING", Connected = "MM_EX_VDI_PAIRING_STATE_CONNECTED", Disconnected = "MM_EX_VDI_PAIRING_STATE_DISCONNECTED";
 
-        [Fact]
-        public void StartConnectsListsDevicesAndTurnsTheTrayOn()
+        /// <summary>
+        /// The client ID of the connector published as connected, or null; platforms of earlier
+        /// tests in this process may have left others.
+        /// </summary>
+        static string Connector(RunningService service)
         {
+            return (string)service.Instances("Obrotro_HDXRTConnector").FirstOrDefault(c => (string)c["RTC_Status"] == "Connected")?["RTC_ClientID"];
+        }
+
+        [Fact]
+        public void StartConnectsListsDevicesPublishesAndTurnsTheTrayOn()
+        {
+            using (RunningService service = new RunningService())
             using (SfbEngine sfb = new SfbEngine())
             {
                 List<string> pairing = new List<string>();
@@ -167,6 +177,9 @@ namespace MediaEngine.Tests
                     Assert.Same(platform.client, StatusNotification.Client);
                     Assert.True(StatusNotification.Enabled);
                     Assert.Equal(5, platform.deviceCollection.Count);
+                    string id = null;
+                    Wait.Until(() => (id = Connector(service)) != null);
+                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Device").Count(d => (string)d["RTC_ClientID"] == id) == 5);
                 }
                 finally
                 {
@@ -191,9 +204,9 @@ namespace MediaEngine.Tests
                     Assert.Equal("Headset Microphone", SfbEngine.Name(defaultDevice("MM_EX_AP_MIC")));
                     object speaker = defaultDevice("MM_EX_AP_SINK");
 
-                    // The volume the engine reports (80 of 100), then one set by the client (32768
+                    // The volume the engine reports (100 of 100), then one set by the client (32768
                     // of 65535) as the engine reports it back.
-                    Wait.Until(() => volume(speaker) == 80 * 65535 / 100);
+                    Wait.Until(() => volume(speaker) == 65535);
                     Com.Call(speaker, "SetProperty", Com.E("MM_EX_DEVICE_PROPERTY_VOLUME"), 32768, null);
                     ((MediaDeviceExImpl)speaker).UpdateVolume();
                     Wait.Until(() => volume(speaker) == 50 * 65535 / 100);
@@ -283,15 +296,18 @@ namespace MediaEngine.Tests
         }
 
         [Fact]
-        public void ShutdownDisconnectsAndTurnsTheTrayOff()
+        public void ShutdownDisconnectsRevokesAndTurnsTheTrayOff()
         {
+            using (RunningService service = new RunningService())
             using (SfbEngine sfb = new SfbEngine())
             {
                 List<string> pairing = new List<string>();
                 MediaPlatformExImpl platform = sfb.Start(pairing);
+                string id = null;
+                Wait.Until(() => (id = Connector(service)) != null);
                 platform.Shutdown();
-                Wait.Until(() => pairing.Count == 3);
                 Assert.Equal(Connected + ">" + Disconnected, pairing[2]);
+                Wait.Until(() => !service.Instances("Obrotro_HDXRTConnector").Concat(service.Instances("Obrotro_HDXRTConnector_Device")).Any(c => (string)c["RTC_ClientID"] == id));
                 Assert.Null(RmepObject.ConnectedClient);
                 Assert.False(StatusNotification.Enabled);
                 Assert.Null(StatusNotification.Client);

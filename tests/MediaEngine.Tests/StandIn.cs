@@ -99,6 +99,8 @@ namespace MediaEngine.Tests
                 if (client != null)
                     client.Disconnect();
                 client = NewClient(engine.Port);
+                // The model registers its handlers when first touched: before the devices arrive.
+                Assert.NotNull(MediaEngineLibrary.Instance.Endpoint);
                 client.Connect();
                 Wait.Until(() => client.Status == ClientStatus.Connected && RmepObject.ConnectedClient == client);
                 Wait.Until(() => MediaEngineLibrary.Instance.Endpoint.MediaControls.AvailableAudioInputDevices.Count > 0);

@@ -80,9 +80,10 @@ namespace MediaEngine.JsonRpc
                             pipe.ReadMode = PipeTransmissionMode.Message;
                     }
 
-                    // A new table on each connect, so responses to requests from an earlier
-                    // connection are rejected as unexpected.
-                    pendingRequests = new ConcurrentDictionary<string, JsonRpcRequest>();
+                    // A new table for each new connection (Disconnect clears it), so responses to
+                    // requests from an earlier connection are rejected as unexpected.
+                    if (pendingRequests == null)
+                        pendingRequests = new ConcurrentDictionary<string, JsonRpcRequest>();
 
                     // Only one reader thread runs; Disconnect clears this so a later Connect
                     // starts a new one.

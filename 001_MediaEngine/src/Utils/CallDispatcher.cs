@@ -44,7 +44,9 @@ namespace MediaEngine.Utils
                     formsPump.Start();
                 }
                 started.Set();
-                Dispatcher.Run();
+                // Each thread runs its own frame: Mono's Dispatcher.Run pushes one frame shared by
+                // all threads, so a second dispatcher thread would fail.
+                Dispatcher.PushFrame(new DispatcherFrame());
             });
             thread.Name = name;
             thread.IsBackground = true;

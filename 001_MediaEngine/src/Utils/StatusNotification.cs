@@ -170,7 +170,11 @@ namespace MediaEngine.Utils
             if (notifyIcon != null)
             {
                 // Calling private method NotifyIcon.ShowContextMenu() on Mouse-left-click event
-                typeof(NotifyIcon).GetMethod("ShowContextMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(notifyIcon, null);
+                MethodInfo showContextMenu = typeof(NotifyIcon).GetMethod("ShowContextMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (showContextMenu != null)
+                    showContextMenu.Invoke(notifyIcon, null);
+                else if (notifyIcon.ContextMenuStrip != null)
+                    notifyIcon.ContextMenuStrip.Show(Cursor.Position);      // Mono's NotifyIcon has no ShowContextMenu
             }
         }
 

@@ -124,7 +124,7 @@ namespace MediaEngine.Utils
                 zip = new ZipFile(zipFilename, fileMode);
                 var directoryInfo = new DirectoryInfo(dirName);
                 // determine path of enclosing directory
-                var rootDir = directoryInfo.FullName.Substring(0, directoryInfo.FullName.LastIndexOf('\\'));
+                var rootDir = directoryInfo.FullName.Substring(0, directoryInfo.FullName.LastIndexOf(Path.DirectorySeparatorChar));
                 walkDirTree(zip, directoryInfo, rootDir, processFile);
             }
             finally
@@ -162,7 +162,7 @@ namespace MediaEngine.Utils
                     entry = zip.CreateEntry(entryName);
                 }
 
-                if (mode == ProceesFileMode.CopyFile)
+                if (mode == ProceesFileMode.CopyFile || mode == ProceesFileMode.Proceed)
 				{
 					zip.AddFile(entry, file.FullName);
 				}

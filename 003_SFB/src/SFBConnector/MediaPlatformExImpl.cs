@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 
+using MediaEngine.CEIP;
 using MediaEngine.JsonRpc;
 using MediaEngine.Logging;
 using MediaEngine.Model;
@@ -37,7 +38,7 @@ namespace SFBConnector
         private const string ServicePipeName = "{81C4979F-2441-4736-B0D0-CA9EBB40DDB1}";
 
         /// <summary>
-        /// How long Initialize(true) waits for the connection and the first device list.
+        /// How long Initialize(true) waits for the connection, then for the first device list.
         /// </summary>
         private static readonly TimeSpan DeviceInitializationTimeout = TimeSpan.FromSeconds(30);
 
@@ -63,6 +64,7 @@ namespace SFBConnector
         private WmiClient wmiClient;
         private MediaVideoSinkDeviceExImpl videoSinkDevice;
         private MediaDeviceOptionsTunerExImpl optionsTuner;
+        private readonly ManualResetEvent connected = new ManualResetEvent(false);
         private readonly ManualResetEvent devicesListed = new ManualResetEvent(false);
         private readonly Dictionary<MM_EX_PLATFORM_PROPERTY, object> properties = new Dictionary<MM_EX_PLATFORM_PROPERTY, object>();
         private readonly Dictionary<MM_EX_INTERFACE_TYPE, uint> disabledMediaTypes = new Dictionary<MM_EX_INTERFACE_TYPE, uint>();
@@ -105,8 +107,8 @@ namespace SFBConnector
             StatusNotification.Enabled = true;
 
             client.Connect();
-            if (vbWaitForDeviceInitialization && !devicesListed.WaitOne(DeviceInitializationTimeout))
-                logger.Error("No device list from the Media Engine within " + DeviceInitializationTimeout);
+            if (vbWaitForDeviceInitialization && !(connected.WaitOne(DeviceInitializationTimeout) && devicesListed.WaitOne(DeviceInitializationTimeout)))
+                logger.Error("Not connected to the Media Engine with its devices within " + DeviceInitializationTimeout);
             logger.MethodExit();
         }
 
@@ -133,7 +135,13 @@ namespace SFBConnector
                     mediaEngine.Endpoint.OnAudioOutputVolumeChanged -= OnAudioOutputVolumeChanged;
                 }
                 if (client != null)
+                {
+                    // The client's status events come later on the library's thread; the pairing
+                    // state follows at once instead.
                     client.Disconnect();
+                    client.OnClientStatusChanged -= OnClientStatusChanged;
+                    OnClientStatusChanged(client, client.Status);
+                }
                 StatusNotification.Enabled = false;
                 StatusNotification.Client = null;
                 if (wmiClient != null)
@@ -172,10 +180,16 @@ namespace SFBConnector
 
         private void OnClientStatusChanged(RmepClient sender, ClientStatus status)
         {
-            MM_EX_VDI_PAIRING_STATE oldState = PairingState;
-            PairingState = ToPairingState(status);
-            if (PairingState != oldState)
-                PairingStateChanged?.Invoke(this, oldState, PairingState);
+            MM_EX_VDI_PAIRING_STATE oldState, newState = ToPairingState(status);
+            lock (connected)
+            {
+                oldState = PairingState;
+                PairingState = newState;
+            }
+            if (newState == MM_EX_VDI_PAIRING_STATE.MM_EX_VDI_PAIRING_STATE_CONNECTED)
+                connected.Set();
+            if (newState != oldState)
+                PairingStateChanged?.Invoke(this, oldState, newState);
         }
 
         internal bool IsRTMEVersionThunderballOrLater()
