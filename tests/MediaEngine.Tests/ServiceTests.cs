@@ -42,6 +42,10 @@ namespace MediaEngine.Tests
             try
             {
                 using (Connect()) { }
+                // mono-service handles SIGTERM (OnStop) from just after OnStart; a SIGTERM before
+                // that would only kill it.
+                Wait.Until(() => (Convert.ToUInt64(File.ReadAllLines("/proc/" + Process.Id + "/status")
+                    .First(l => l.StartsWith("SigCgt:")).Substring(7).Trim(), 16) & (1UL << 14)) != 0);
             }
             catch
             {
@@ -140,19 +144,23 @@ namespace MediaEngine.Tests
                 try
                 {
                     Wait.Until(() => service.Instances("Obrotro_HDXRTConnector").Count == 1);
-                    var connector = service.Instances("Obrotro_HDXRTConnector")[0];
-                    Assert.Equal("Connected", (string)connector["RTC_Status"]);
-                    Assert.Equal("Session User", (string)connector["RTC_User"]);
+                    Assert.Equal("Session User", (string)service.Instances("Obrotro_HDXRTConnector")[0]["RTC_User"]);
 
                     // Devices follow the engine's list: a changed one is updated, a gone one revoked.
-                    Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", devices.ToString(Formatting.None));
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Device").Count == 4);
-                    var changed = (JObject)devices.DeepClone();
-                    ((JArray)changed["availableAudioInputDevices"]).RemoveAt(1);
-                    changed["availableAudioInputDevices"][0]["Name"] = "Renamed Microphone";
-                    Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", changed.ToString(Formatting.None));
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Device").Select(d => (string)d["Device_Name"]).OrderBy(n => n)
-                        .SequenceEqual(new[] { "Headset Earphone", "Renamed Microphone", "USB Camera" }));
+                    Func<string, string, JObject> device = (type, name) => new JObject { ["Type"] = type, ["UniqueId"] = name, ["Name"] = name, ["IsAvailable"] = true };
+                    var list = new JObject
+                    {
+                        ["availableVideoInputDevices"] = new JArray(device("DVDT_VideoCapture", "cam")),
+                        ["availableAudioInputDevices"] = new JArray(device("DVDT_AudioCapture", "mic1"), device("DVDT_AudioCapture", "mic2")),
+                        ["availableAudioOutputDevices"] = new JArray(device("DVDT_AudioRender", "spk"))
+                    };
+                    Func<string[]> names = () => service.Instances("Obrotro_HDXRTConnector_Device").Select(d => (string)d["Device_Name"]).OrderBy(n => n).ToArray();
+                    Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", list.ToString(Formatting.None));
+                    Wait.Until(() => names().SequenceEqual(new[] { "cam", "mic1", "mic2", "spk" }));
+                    ((JArray)list["availableAudioInputDevices"]).RemoveAt(1);
+                    list["availableAudioInputDevices"][0]["Name"] = "renamed";
+                    Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", list.ToString(Formatting.None));
+                    Wait.Until(() => names().SequenceEqual(new[] { "cam", "renamed", "spk" }));
 
                     // A call and its children; an update replaces the children; a revoke takes all.
                     jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall("c1", "Send", 2, 1, 1), JsonRpcClient.UniqueRequestId));

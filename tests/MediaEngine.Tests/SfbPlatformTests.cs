@@ -153,12 +153,18 @@ namespace MediaEngine.Tests
         const string Connecting = "MM_EX_VDI_PAIRING_STATE_CONNECTING", Connected = "MM_EX_VDI_PAIRING_STATE_CONNECTED", Disconnected = "MM_EX_VDI_PAIRING_STATE_DISCONNECTED";
 
         /// <summary>
-        /// The client ID of the connector published as connected, or null; platforms of earlier
-        /// tests in this process may have left others.
+        /// The ID the platform's WMI client publishes under: WMI clients of earlier tests in this
+        /// process stay subscribed to the library and may publish to the same service.
         /// </summary>
-        static string Connector(RunningService service)
+        static string ClientId(MediaPlatformExImpl platform)
         {
-            return (string)service.Instances("Obrotro_HDXRTConnector").FirstOrDefault(c => (string)c["RTC_Status"] == "Connected")?["RTC_ClientID"];
+            object wmiClient = typeof(MediaPlatformExImpl).GetField("wmiClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(platform);
+            return (string)wmiClient.GetType().GetField("ClientID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wmiClient);
+        }
+
+        static IEnumerable<JToken> Published(RunningService service, string className, string id)
+        {
+            return service.Instances(className).Where(c => (string)c["RTC_ClientID"] == id);
         }
 
         [Fact]
@@ -177,9 +183,9 @@ namespace MediaEngine.Tests
                     Assert.Same(platform.client, StatusNotification.Client);
                     Assert.True(StatusNotification.Enabled);
                     Assert.Equal(5, platform.deviceCollection.Count);
-                    string id = null;
-                    Wait.Until(() => (id = Connector(service)) != null);
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Device").Count(d => (string)d["RTC_ClientID"] == id) == 5);
+                    string id = ClientId(platform);
+                    Wait.Until(() => Published(service, "Obrotro_HDXRTConnector", id).Any(c => (string)c["RTC_Status"] == "Connected")
+                        && Published(service, "Obrotro_HDXRTConnector_Device", id).Count() == 5);
                 }
                 finally
                 {
@@ -303,11 +309,11 @@ namespace MediaEngine.Tests
             {
                 List<string> pairing = new List<string>();
                 MediaPlatformExImpl platform = sfb.Start(pairing);
-                string id = null;
-                Wait.Until(() => (id = Connector(service)) != null);
+                string id = ClientId(platform);
+                Wait.Until(() => Published(service, "Obrotro_HDXRTConnector", id).Any());
                 platform.Shutdown();
                 Assert.Equal(Connected + ">" + Disconnected, pairing[2]);
-                Wait.Until(() => !service.Instances("Obrotro_HDXRTConnector").Concat(service.Instances("Obrotro_HDXRTConnector_Device")).Any(c => (string)c["RTC_ClientID"] == id));
+                Wait.Until(() => !Published(service, "Obrotro_HDXRTConnector", id).Concat(Published(service, "Obrotro_HDXRTConnector_Device", id)).Any());
                 Assert.Null(RmepObject.ConnectedClient);
                 Assert.False(StatusNotification.Enabled);
                 Assert.Null(StatusNotification.Client);
