@@ -1,7 +1,9 @@
 // Plays the SFB client's part with the connector plug-in, and no more: creates the platform, sinks
 // its events, initializes it, lists the devices, reads and sets a volume, opens the HID device of
 // a headset, tunes the camera (the video preview opens and is closed after a while, as a user
-// would close it) and shuts the platform down, printing what comes back.
+// would close it), rings (a sound file), places a call (negotiates it, attaches the devices and
+// then the sound file as the microphone, mutes, sends DTMF, ends it), runs the edge check (which
+// moves it to the fallback engine) and shuts the platform down, printing what comes back.
 //
 // The SFB client reaches the plug-in through COM. Here its media-manager interfaces cannot be
 // named: SFBConnector.dll embeds them as local interop types (TypeIdentifier), which the compiler
@@ -9,12 +11,15 @@
 // host binds late, as a COM client does through IDispatch: members by name, enum values by their
 // member names.
 //
-// Usage: SfbHost.exe [--hid-wait seconds] [--preview seconds]
+// Usage: SfbHost.exe [--hid-wait seconds] [--preview seconds] [--sound file.wav]
+// The sound is a WAV file of 16-bit PCM; without one the host writes a second of tone to a file.
 // Start the Media Engine stand-in (and the service) first; README.md has the commands.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using SFBConnector;
@@ -26,9 +31,11 @@ namespace SfbHost
         static int Main(string[] args)
         {
             int hidWait = 0, preview = 3;
+            string sound = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--hid-wait") hidWait = int.Parse(args[i + 1]);
+                else if (args[i] == "--sound") sound = args[i + 1];
                 else if (args[i] == "--preview") preview = int.Parse(args[i + 1]);
                 else
                 {
@@ -96,9 +103,149 @@ namespace SfbHost
                 tuning.Join();
             }
 
+            sound = sound ?? Tone();
+            PlaySound(platform, sound);
+
+            PlaceCall(platform, microphone, speaker, camera, sound);
+
+            CheckEdge(platform);
+
             platform.Shutdown();
             Print("PairingState " + Get(platform, "PairingState"));
             return 0;
+        }
+
+        /// <summary>
+        /// Calls bob and ends the call. The far end is a second call on the same engine: its flow
+        /// answers the offer with the parameters the platform picks for it.
+        /// </summary>
+        static void PlaceCall(object platform, object microphone, object speaker, object camera, string sound)
+        {
+            List<string> seen = new List<string>();
+            Action<string> note = line => { lock (seen) seen.Add(line); Print("event " + line); };
+            Action<string> waitFor = prefix => { for (int i = 0; i < 500 && !seen.ToArray().Any(l => l.StartsWith(prefix)); i++) Thread.Sleep(20); };
+            object offer = null, answer = null, audio = null, video = null;
+
+            object call = Out(platform, "CreateMediaCall", "sip:alice@example.com", Environment.MachineName, false, 1u, null);
+            object flow = Out(call, "CreateMediaFlow", "sfbhost-call", "sip:bob@example.com", E("MM_EX_SECL_SUPPORTED"), null);
+            object farCall = Out(platform, "CreateMediaCall", "sip:bob@example.com", Environment.MachineName, false, 1u, null);
+            object farFlow = Out(farCall, "CreateMediaFlow", "sfbhost-far-end", "sip:alice@example.com", E("MM_EX_SECL_SUPPORTED"), null);
+            On(flow, "ChannelCreated", a =>
+            {
+                string type = Get(a[1], "MediaType").ToString();
+                if (type == "MM_EX_EMT_AUDIO") audio = a[1]; else video = a[1];
+                On(a[1], "MediaChanged", m => note("MediaChanged " + type + " " + m[1] + " " + m[2]));
+                On(a[1], "OnSetProperty", m => note("OnSetProperty " + type + " " + m[1] + " " + m[3] + " hr " + m[4]));
+                note("ChannelCreated " + type);
+            });
+            On(flow, "OfferReady", a => { offer = a[2]; note("OfferReady hr " + a[1] + ":\n" + ((MediaCollectionExImpl)a[2]).Count + " session, " + Get(((MediaCollectionExImpl)a[2])[1], "DataBlob")); });
+            On(farFlow, "AnswerReady", a => { answer = a[3]; note("far end AnswerReady hr " + a[1] + ":\n" + Get(a[3], "DataBlob")); });
+            On(flow, "OnProcessAnswerDone", a => note("OnProcessAnswerDone hr " + a[3] + ", accepted " + a[4]));
+            On(flow, "OnCompleteNegotiationDone", a => note("OnCompleteNegotiationDone " + a[1] + " hr " + a[2]));
+            On(flow, "ConnectivityChanged", a => note("ConnectivityChanged " + a[1]));
+
+            MediaCollectionExImpl parameters = new MediaCollectionExImpl();
+            foreach (string type in new[] { "MM_EX_EMT_AUDIO", "MM_EX_EMT_MAINVIDEO" })
+            {
+                object parameter = Activator.CreateInstance(typeof(MediaPlatformExImpl).Assembly.GetType("SFBConnector.MediaParameterExImpl"), true);
+                parameter.GetType().GetProperty("Type").SetValue(parameter, E(type));
+                parameter.GetType().GetProperty("Config").SetValue(parameter, E("MM_EX_MC_BIDIRECTIONAL"));
+                parameters.AddToCollection(parameter);
+            }
+            Print("SetMediaParameters: negotiation required " + Out(flow, "SetMediaParameters", parameters));
+            Out(flow, "StartNegotiation", false);
+            waitFor("OfferReady");
+
+            object[] best = { offer, 3u, 0u, null, false, E("MM_EX_SECL_SUPPORTED"), null, null, null, null, null };
+            Call(platform, "GetBestMediaParameters", best);
+            Call(farFlow, "GetAnswer", false, false, best[10], offer, null, null);
+            waitFor("far end AnswerReady");
+            object[] process = { false, false, false, "bob", answer, null };
+            Call(flow, "ProcessAnswer", process);
+            Print("ProcessAnswer: accepted " + process[5]);
+            waitFor("OnProcessAnswerDone");
+            Call(flow, "CompleteNegotiation", E("MM_EX_NS_SUCCESS"));
+            Call(farFlow, "CompleteNegotiation", E("MM_EX_NS_SUCCESS"));
+            waitFor("ConnectivityChanged");
+
+            Call(audio, "AttachDevice", E("MM_EX_AP_MIC"), microphone);
+            Call(audio, "AttachDevice", E("MM_EX_AP_SINK"), speaker);
+            if (camera != null)
+                Call(video, "AttachDevice", E("MM_EX_AP_CAMERA"), camera);
+            Print("attached " + Describe(microphone) + ", " + Describe(speaker) + ", " + Describe(camera));
+            Call(audio, "AttachDevice", E("MM_EX_AP_MIC"), Out(platform, "CreateMediaPlayerDevice", sound, E("MM_EX_MT_AUDIO")));
+            Print("attached the file " + sound + " as the microphone");
+            foreach (bool mute in new[] { true, false })
+            {
+                try
+                {
+                    Call(audio, "SetProperty", E("MM_EX_CHANNEL_PROPERTY_STREAM_PAUSED"), E("MM_EX_MD_CAPTURE"), mute, null);
+                }
+                catch (TargetInvocationException e)
+                {
+                    Print((mute ? "mute" : "unmute") + " pending, HRESULT " + ((ExternalException)e.InnerException).ErrorCode.ToString("X"));
+                }
+                waitFor("OnSetProperty MM_EX_EMT_AUDIO MM_EX_CHANNEL_PROPERTY_STREAM_PAUSED " + mute);
+            }
+            foreach (string tone in new[] { "MM_EX_DTMF_TONE_1", "MM_EX_DTMF_TONE_2", "MM_EX_DTMF_TONE_3" })
+                Call(audio, "SendDtmfTone", E(tone));
+            Print("sent DTMF 1 2 3");
+
+            Call(flow, "Terminate");
+            Call(call, "Terminate");
+            Call(farFlow, "Terminate");
+            Call(farCall, "Terminate");
+            waitFor("ConnectivityChanged False");
+            Print("call ended");
+        }
+
+        /// <summary>
+        /// Rings once on the ringing device, as for an incoming call.
+        /// </summary>
+        static void PlaySound(object platform, string sound)
+        {
+            object ringing = Out(platform, "CreateSoundPlayback", E("MM_EX_RINGING_SOUND"), sound, false);
+            ManualResetEvent completed = new ManualResetEvent(false);
+            On(ringing, "OnPlaybackCompleted", a => { Print("event OnPlaybackCompleted"); completed.Set(); });
+            Call(ringing, "Play");
+            Print("ringing sound " + sound + (completed.WaitOne(10000) ? " played" : " not played within 10 s"));
+        }
+
+        /// <summary>
+        /// Hands the platform the client's ICE servers, none here: the remote engine's test call
+        /// then has no relay candidate, so the edge check moves the connection to the fallback
+        /// engine (FallbackMediaEngineAddress); the pairing state follows the reconnection.
+        /// </summary>
+        static void CheckEdge(object platform)
+        {
+            Call(platform, "SetProperty", E("MM_EX_PLATFORM_PROPERTY_ICESERVERS"), new MediaCollectionExImpl());
+            Print("ICE servers set (none), edge check running");
+            for (int i = 0; i < 250 && Get(platform, "PairingState").ToString() == "MM_EX_VDI_PAIRING_STATE_CONNECTED"; i++)
+                Thread.Sleep(20);
+            for (int i = 0; i < 500 && Get(platform, "PairingState").ToString() != "MM_EX_VDI_PAIRING_STATE_CONNECTED"; i++)
+                Thread.Sleep(20);
+            Print("PairingState " + Get(platform, "PairingState"));
+        }
+
+        /// <summary>
+        /// A second of 440 Hz tone, 16-bit PCM mono at 8 kHz, in a WAV file in the temp folder.
+        /// </summary>
+        static string Tone()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sfbhost-tone.wav");
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(System.IO.File.Create(file)))
+            {
+                writer.Write("RIFF".ToCharArray());
+                writer.Write(36 + 16000);
+                writer.Write("WAVEfmt ".ToCharArray());
+                foreach (int field in new[] { 16, 1 | 1 << 16, 8000, 16000, 2 | 16 << 16 })
+                    writer.Write(field);
+                writer.Write("data".ToCharArray());
+                writer.Write(16000);
+                for (int i = 0; i < 8000; i++)
+                    writer.Write((short)(8000 * Math.Sin(2 * Math.PI * 440 * i / 8000)));
+            }
+            return file;
         }
 
         static string Describe(object device)

@@ -208,11 +208,14 @@ namespace MediaEngineStandIn
 
         #region media calls
 
+        /// <summary>
+        /// A new media call allows audio until the client says otherwise.
+        /// </summary>
         [Request("IMediaCalls_CreateNewCall")]
         static object CreateNewMediaCall(Session session, JObject request)
         {
             string id = (string)request["callID"] ?? session.NewId("mediacall");
-            return Created(session, "mediacall", "CallID", new JObject { ["CallID"] = id, ["OfferAnswerState"] = "DVMCOAS_Idle" }, "IMediaCallsEvents_OnCallCreated", "call");
+            return Created(session, "mediacall", "CallID", new JObject { ["CallID"] = id, ["OfferAnswerState"] = "DVMCOAS_Idle", ["AllowAudio"] = true }, "IMediaCallsEvents_OnCallCreated", "call");
         }
 
         [Request("IMediaCall_Remove")]
@@ -263,6 +266,9 @@ namespace MediaEngineStandIn
                 selection[name + "_Type"] = call[name + "_Type"];
                 selection[name + "_UniqueId"] = call[name + "_UniqueId"];
             }
+            // The source that IMediaCall_SetAudioMediaSource set (PlaybackRequests.cs), if any.
+            selection["audioMediaSource_ID"] = call["audioMediaSource_ID"];
+            selection["audioMediaSource_FileName"] = call["audioMediaSource_FileName"];
             session.AfterReply(() => session.Notify("IMediaCallEvents_OnDeviceSelectionChanged", selection));
             return null;
         }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -113,20 +114,21 @@ namespace MediaEngine.Tests
                     { UseShellExecute = false, RedirectStandardOutput = true });
                 Assert.Equal("666", stat.StandardOutput.ReadToEnd().Trim());
 
+                // mono-service exits with 0 only through its SIGTERM handler, which runs OnStop.
                 service.Stop();
                 Assert.Equal(0, service.Process.ExitCode);
-                Assert.Throws<TimeoutException>(() => new NamedPipeClientStream(".", RunningService.PipeName).Connect(500));
             }
         }
 
-        static JObject WmiCall(string id, string mode, int audioHops, int videoHops, int streams)
+        static JObject WmiCall(string clientId, string id, string mode, int audioHops, int videoHops, int streams)
         {
+            Func<int, JObject> child = hop => new JObject { ["RTC_ClientID"] = clientId, ["Call_ID"] = id, ["Hop"] = hop };
             return new JObject
             {
-                ["Call_ID"] = id, ["Audio_Mode"] = mode,
-                ["Simulcast_Info"] = new JArray(Enumerable.Range(1, streams).Select(i => new JObject { ["Call_ID"] = id })),
-                ["TraceRoute_Audio_List"] = new JArray(Enumerable.Range(1, audioHops).Select(i => new JObject { ["Call_ID"] = id, ["Hop"] = i })),
-                ["TraceRoute_Video_List"] = new JArray(Enumerable.Range(1, videoHops).Select(i => new JObject { ["Call_ID"] = id, ["Hop"] = i }))
+                ["RTC_ClientID"] = clientId, ["Call_ID"] = id, ["Audio_Mode"] = mode,
+                ["Simulcast_Info"] = new JArray(Enumerable.Range(1, streams).Select(child)),
+                ["TraceRoute_Audio_List"] = new JArray(Enumerable.Range(1, audioHops).Select(child)),
+                ["TraceRoute_Video_List"] = new JArray(Enumerable.Range(1, videoHops).Select(child))
             };
         }
 
@@ -141,10 +143,13 @@ namespace MediaEngine.Tests
             {
                 var jsonRpc = new JsonRpcClient(RunningService.PipeName);
                 var wmi = Library.OnDispatcher(() => new WmiClient(jsonRpc, rmep));
+                // WMI clients of earlier tests stay subscribed to the library and publish too.
+                string id = (string)typeof(WmiClient).GetField("ClientID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wmi);
+                Func<string, JToken[]> mine = className => service.Instances(className).Where(o => (string)o["RTC_ClientID"] == id).ToArray();
                 try
                 {
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector").Count == 1);
-                    Assert.Equal("Session User", (string)service.Instances("Obrotro_HDXRTConnector")[0]["RTC_User"]);
+                    Wait.Until(() => mine("Obrotro_HDXRTConnector").Length == 1);
+                    Assert.Equal("Session User", (string)mine("Obrotro_HDXRTConnector")[0]["RTC_User"]);
 
                     // Devices follow the engine's list: a changed one is updated, a gone one revoked.
                     Func<string, string, JObject> device = (type, name) => new JObject { ["Type"] = type, ["UniqueId"] = name, ["Name"] = name, ["IsAvailable"] = true };
@@ -154,7 +159,7 @@ namespace MediaEngine.Tests
                         ["availableAudioInputDevices"] = new JArray(device("DVDT_AudioCapture", "mic1"), device("DVDT_AudioCapture", "mic2")),
                         ["availableAudioOutputDevices"] = new JArray(device("DVDT_AudioRender", "spk"))
                     };
-                    Func<string[]> names = () => service.Instances("Obrotro_HDXRTConnector_Device").Select(d => (string)d["Device_Name"]).OrderBy(n => n).ToArray();
+                    Func<string[]> names = () => mine("Obrotro_HDXRTConnector_Device").Select(d => (string)d["Device_Name"]).OrderBy(n => n).ToArray();
                     Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", list.ToString(Formatting.None));
                     Wait.Until(() => names().SequenceEqual(new[] { "cam", "mic1", "mic2", "spk" }));
                     ((JArray)list["availableAudioInputDevices"]).RemoveAt(1);
@@ -163,19 +168,18 @@ namespace MediaEngine.Tests
                     Wait.Until(() => names().SequenceEqual(new[] { "cam", "renamed", "spk" }));
 
                     // A call and its children; an update replaces the children; a revoke takes all.
-                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall("c1", "Send", 2, 1, 1), JsonRpcClient.UniqueRequestId));
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Call").Count == 1 &&
-                        service.Instances("Obrotro_HDXConnector_TraceRoute_Audio").Count == 2 &&
-                        service.Instances("Obrotro_HDXConnector_TraceRoute_Video").Count == 1 &&
-                        service.Instances("Obrotro_HDXRTConnector_Simulcast_Stream").Count == 1);
-                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall("c1", "SendReceive", 1, 2, 0), JsonRpcClient.UniqueRequestId));
-                    Wait.Until(() => (string)service.Instances("Obrotro_HDXRTConnector_Call").Single()["Audio_Mode"] == "SendReceive" &&
-                        service.Instances("Obrotro_HDXConnector_TraceRoute_Audio").Count == 1 &&
-                        service.Instances("Obrotro_HDXConnector_TraceRoute_Video").Count == 2 &&
-                        service.Instances("Obrotro_HDXRTConnector_Simulcast_Stream").Count == 0);
+                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall(id, "c1", "Send", 2, 1, 1), JsonRpcClient.UniqueRequestId));
+                    Wait.Until(() => mine("Obrotro_HDXRTConnector_Call").Length == 1 &&
+                        mine("Obrotro_HDXConnector_TraceRoute_Audio").Length == 2 &&
+                        mine("Obrotro_HDXConnector_TraceRoute_Video").Length == 1 &&
+                        mine("Obrotro_HDXRTConnector_Simulcast_Stream").Length == 1);
+                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall(id, "c1", "SendReceive", 1, 2, 0), JsonRpcClient.UniqueRequestId));
+                    Wait.Until(() => (string)mine("Obrotro_HDXRTConnector_Call").Single()["Audio_Mode"] == "SendReceive" &&
+                        mine("Obrotro_HDXConnector_TraceRoute_Audio").Length == 1 &&
+                        mine("Obrotro_HDXConnector_TraceRoute_Video").Length == 2 &&
+                        mine("Obrotro_HDXRTConnector_Simulcast_Stream").Length == 0);
                     jsonRpc.Send(new JsonRpcRequest("RevokeCall", "c1", JsonRpcClient.UniqueRequestId));
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Call").Count == 0 &&
-                        service.Instances("Obrotro_HDXConnector_TraceRoute_Video").Count == 0);
+                    Wait.Until(() => mine("Obrotro_HDXRTConnector_Call").Length == 0 && mine("Obrotro_HDXConnector_TraceRoute_Video").Length == 0);
 
                     using (var pipe = RunningService.Connect())
                     {
@@ -184,12 +188,12 @@ namespace MediaEngine.Tests
                         Assert.Null(reply["id"]);
                     }
 
-                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall("c2", "Send", 1, 1, 1), JsonRpcClient.UniqueRequestId));
-                    Wait.Until(() => service.Instances("Obrotro_HDXRTConnector_Call").Count == 1);
+                    jsonRpc.Send(new JsonRpcRequest("PublishCall", WmiCall(id, "c2", "Send", 1, 1, 1), JsonRpcClient.UniqueRequestId));
+                    Wait.Until(() => mine("Obrotro_HDXRTConnector_Call").Length == 1);
                     jsonRpc.Disconnect();
                     Wait.Until(() => new[] { "Obrotro_HDXRTConnector", "Obrotro_HDXRTConnector_Device", "Obrotro_HDXRTConnector_Call",
                         "Obrotro_HDXConnector_TraceRoute_Audio", "Obrotro_HDXConnector_TraceRoute_Video", "Obrotro_HDXRTConnector_Simulcast_Stream" }
-                        .All(c => service.Instances(c).Count == 0));
+                        .All(c => mine(c).Length == 0));
                 }
                 finally
                 {

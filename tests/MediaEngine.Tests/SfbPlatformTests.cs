@@ -96,9 +96,10 @@ namespace MediaEngine.Tests
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             File.Copy(Path.Combine(dir, "examples", "SfbHost", "devices.json"), DevicesFile);
             Engine = new StandInEngine(devicesFile: DevicesFile);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistrySettings.ConnectorRootPath))
-                key.SetValue("MediaEngineAddress", "localhost:" + Engine.Port);
+            address = Library.EngineAddress(Engine.Port);
         }
+
+        readonly IDisposable address;
 
         /// <summary>
         /// A platform as the SFB client starts it, with its pairing events recorded.
@@ -119,6 +120,7 @@ namespace MediaEngine.Tests
 
         public void Dispose()
         {
+            address.Dispose();
             Engine.Dispose();
             File.Delete(DevicesFile);
             File.Delete(DevicesFile + ".hid.json");

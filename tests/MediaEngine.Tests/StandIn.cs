@@ -113,12 +113,44 @@ namespace MediaEngine.Tests
         /// </summary>
         public static RmepClient NewClient(int port, int fallbackPort = 0)
         {
+            using (EngineAddress(port, fallbackPort))
+                return new RmepClient();
+        }
+
+        /// <summary>
+        /// Points the engine address settings at local ports until disposed, then puts back what
+        /// the user had.
+        /// </summary>
+        public static IDisposable EngineAddress(int port, int fallbackPort = 0)
+        {
+            object address, fallback;
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistrySettings.ConnectorRootPath))
             {
+                address = key.GetValue("MediaEngineAddress");
+                fallback = key.GetValue("FallbackMediaEngineAddress");
                 key.SetValue("MediaEngineAddress", "localhost:" + port);
                 key.SetValue("FallbackMediaEngineAddress", "localhost:" + (fallbackPort != 0 ? fallbackPort : port + 1));
-                return new RmepClient();
             }
+            return new Restore(() =>
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistrySettings.ConnectorRootPath))
+                {
+                    foreach (var value in new[] { Tuple.Create("MediaEngineAddress", address), Tuple.Create("FallbackMediaEngineAddress", fallback) })
+                    {
+                        if (value.Item2 == null)
+                            key.DeleteValue(value.Item1, false);
+                        else
+                            key.SetValue(value.Item1, value.Item2);
+                    }
+                }
+            });
+        }
+
+        sealed class Restore : IDisposable
+        {
+            readonly Action action;
+            public Restore(Action action) { this.action = action; }
+            public void Dispose() { action(); }
         }
 
         /// <summary>

@@ -60,8 +60,8 @@ namespace SFBConnector
         {
             logger.MethodEnter();
 
-            // Only the offer state decides the result; idle, answer and invalid states end the
-            // test without fallback.
+            // Only the offer state decides the result; idle, answer, failed and invalid states end
+            // the test without fallback.
             switch (OfferAnswerState)
             {
                 case DVMediaCallOfferAnswerState.DVMCOAS_OfferReady:
@@ -81,6 +81,7 @@ namespace SFBConnector
                     }
                     break;
                 case DVMediaCallOfferAnswerState.DVMCOAS_Idle:
+                case DVMediaCallOfferAnswerState.DVMCOAS_Failed:
                 case DVMediaCallOfferAnswerState.DVMCOAS_FinalAnswerReady:
                 case DVMediaCallOfferAnswerState.DVMCOAS_Invalid:
                     logger.Error("Unexpected offer answer state of " + OfferAnswerState);

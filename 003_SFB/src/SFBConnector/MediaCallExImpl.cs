@@ -159,9 +159,14 @@ namespace SFBConnector
             }
         }
 
+        /// <summary>
+        /// The call's flows end with their own Terminate; the call lets go of its ringback helper.
+        /// </summary>
         public void Terminate()
         {
             logger.MethodEnter();
+            lock (mediaPlatform.ringbackHelpers)
+                mediaPlatform.ringbackHelpers.Remove(this);
         }
 
 #region event_handling

@@ -60,6 +60,17 @@ namespace SFBConnector
         /// </summary>
         internal RingbackHelper blockingRingbackHelper;
 
+        /// <summary>
+        /// Each call's ringback helper, from CreateMediaCall until the call is terminated; the
+        /// call's flow joins the engine's call and its audio channel to it.
+        /// </summary>
+        internal readonly Dictionary<MediaCallExImpl, RingbackHelper> ringbackHelpers = new Dictionary<MediaCallExImpl, RingbackHelper>();
+
+        /// <summary>
+        /// The edge fallback check while it runs.
+        /// </summary>
+        private EdgeFallbackSession edgeFallbackSession;
+
         private JsonRpcClient jsonRpcClient;
         private WmiClient wmiClient;
         private MediaVideoSinkDeviceExImpl videoSinkDevice;
@@ -190,6 +201,23 @@ namespace SFBConnector
                 connected.Set();
             if (newState != oldState)
                 PairingStateChanged?.Invoke(this, oldState, newState);
+            // The edge check has ended once it unblocked the calls.
+            if (!sender.BlockCalls)
+                edgeFallbackSession = null;
+        }
+
+        /// <summary>
+        /// Whether the remote engine reaches the client's edge server: calls are blocked while a
+        /// test call learns whether its offer has a relay candidate; without one the client goes to
+        /// the fallback engine. The session is kept until it unblocks the calls.
+        /// </summary>
+        private void CheckEdgeServer()
+        {
+            if (edgeFallbackSession != null || client.Status != ClientStatus.Connected || !client.RemoteMode)
+                return;
+            client.updateBlockCalls(true);
+            edgeFallbackSession = new EdgeFallbackSession(client, this);
+            edgeFallbackSession.CreateNewCall();
         }
 
         internal bool IsRTMEVersionThunderballOrLater()
@@ -363,13 +391,22 @@ namespace SFBConnector
         #region Factories
 
         /// <summary>
-        /// Calls come with the media flow in step 6; until then there is no call to hand out.
+        /// A call with its own copy of the given media settings (the platform's, when none are
+        /// given) and its ringback helper.
         /// </summary>
         public void CreateMediaCall(string bstrLocalUri, string bstrHostName, bool fConference, uint ulMaxVideoChannels, IMediaSettingsEx pMediaSettings, out IMediaCallEx ppMediaCall)
         {
-            logger.MethodNotImplemented();
-            ppMediaCall = null;
-            throw new COMException("", E_NOTIMPL);
+            logger.MethodEnter(bstrLocalUri, bstrHostName, fConference, ulMaxVideoChannels);
+            object platformSettings;
+            QueryProperty(MM_EX_PLATFORM_PROPERTY.MM_EX_PLATFORM_PROPERTY_MEDIASETTINGS, out platformSettings);
+            MediaSettingsExImpl settings = new MediaSettingsExImpl();
+            if ((pMediaSettings ?? platformSettings) != null)
+                settings.SetMediaSettingsEx(pMediaSettings ?? (IMediaSettingsEx)platformSettings);
+            MediaPlatformExImpl self = this;
+            MediaCallExImpl call = new MediaCallExImpl(bstrLocalUri, bstrHostName, ref self, settings);
+            lock (ringbackHelpers)
+                ringbackHelpers[call] = new RingbackHelper(this);
+            ppMediaCall = call;
         }
 
         /// <summary>
@@ -386,6 +423,37 @@ namespace SFBConnector
         {
             logger.MethodEnter(bstrMediaPlayerFileSource, eMediaType);
             ppMediaPlayerDevice = new MediaPlayerDeviceExImpl(this, bstrMediaPlayerFileSource);
+        }
+
+        /// <summary>
+        /// A sound the client plays (IMediaPlatformEx has no slot for it): ringing sounds on the
+        /// ringing device, the others on the audio output. A ringback goes to the ringing call's
+        /// helper, which stops it when remote audio arrives after the call failed or ended.
+        /// </summary>
+        public void CreateSoundPlayback(MM_EX_FEEDBACK_SOUND eFeedbackSound, string bstrFilename, bool fLoop, out IMediaSoundPlaybackEx ppSoundPlayback)
+        {
+            logger.MethodEnter(eFeedbackSound, bstrFilename, fLoop);
+            ppSoundPlayback = new MediaSoundPlaybackExImpl(eFeedbackSound, bstrFilename, fLoop, PlaybackDevices(eFeedbackSound));
+            RingbackHelper ringing = blockingRingbackHelper;
+            if (eFeedbackSound == MM_EX_FEEDBACK_SOUND.MM_EX_RINGBACK_SOUND && ringing != null)
+                ringing.MediaSoundPlayback = ppSoundPlayback;
+        }
+
+        /// <summary>
+        /// The device in use for the sound's role; before the engine reported one, the default
+        /// communication device, then the default device. None when the engine lists none.
+        /// </summary>
+        internal static List<Device> PlaybackDevices(MM_EX_FEEDBACK_SOUND sound)
+        {
+            MediaControls controls = mediaEngine.Endpoint.MediaControls;
+            bool ringing = sound == MM_EX_FEEDBACK_SOUND.MM_EX_RINGING_SOUND || sound == MM_EX_FEEDBACK_SOUND.MM_EX_VIDEO_CALL_RINGING_SOUND ||
+                sound == MM_EX_FEEDBACK_SOUND.MM_EX_DELEGATE_RINGING_SOUND || sound == MM_EX_FEEDBACK_SOUND.MM_EX_FULL_SCREEN_RINGING_SOUND ||
+                sound == MM_EX_FEEDBACK_SOUND.MM_EX_PRIVATE_LINE_RINGING_SOUND || sound == MM_EX_FEEDBACK_SOUND.MM_EX_RESPONSE_GROUP_RINGING_SOUND ||
+                sound == MM_EX_FEEDBACK_SOUND.MM_EX_TEAM_RINGING_SOUND;
+            IList<Device> available = ringing ? controls.AvailableAudioRingingDevices : controls.AvailableAudioOutputDevices;
+            Device device = (ringing ? controls.ActiveRingingDevice : controls.ActiveAudioOutput)
+                ?? available.FirstOrDefault(d => d.IsDefaultCommunicationsDevice) ?? available.FirstOrDefault(d => d.IsDefaultDevice);
+            return device == null ? new List<Device>() : new List<Device> { device };
         }
 
         /// <summary>
@@ -421,7 +489,8 @@ namespace SFBConnector
 
         /// <summary>
         /// ICE servers, media settings and locations are copied out of the client's objects; ICE
-        /// servers also become the engine's media relays. Other values are kept as given.
+        /// servers also become the engine's media relays, which the edge check then tries. Other
+        /// values are kept as given.
         /// </summary>
         public void SetProperty(MM_EX_PLATFORM_PROPERTY enPropertyId, object vPropertyValue)
         {
@@ -438,6 +507,7 @@ namespace SFBConnector
                     AddMediaRelay(server);
                 }
                 vPropertyValue = copy;
+                CheckEdgeServer();
             }
             else if (enPropertyId == MM_EX_PLATFORM_PROPERTY.MM_EX_PLATFORM_PROPERTY_MEDIASETTINGS)
             {
