@@ -20,14 +20,13 @@ namespace MediaEngine.Tests
 {
     /// <summary>
     /// The service (002) started as the README starts it: mono-service, stopped with SIGTERM. Its
-    /// WMI stand-in writes into a folder of its own.
+    /// WMI stand-in and its logs use a folder of its own.
     /// </summary>
     sealed class RunningService : IDisposable
     {
         public const string PipeName = "{81C4979F-2441-4736-B0D0-CA9EBB40DDB1}";
         public readonly Process Process;
-        readonly string wmiFolder = Path.Combine(Path.GetTempPath(), "service-test-wmi-" + Guid.NewGuid());
-        readonly string lockFile = Path.Combine(Path.GetTempPath(), "service-test-" + Guid.NewGuid() + ".lock");
+        readonly string folder = Path.Combine(Path.GetTempPath(), "service-test-" + Guid.NewGuid());
 
         public RunningService()
         {
@@ -36,9 +35,12 @@ namespace MediaEngine.Tests
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             string configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
             string exe = Path.Combine(dir, "002_MediaEngineNetService", "bin", configuration, "net48", "MediaEngineNetService.exe");
-            var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + lockFile + " \"" + exe + "\"") { UseShellExecute = false };
+            Directory.CreateDirectory(folder);
+            var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(folder, "lock") + " \"" + exe + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            start.EnvironmentVariables["WMI_REPOSITORY_DIR"] = wmiFolder;
+            start.EnvironmentVariables["WMI_REPOSITORY_DIR"] = Path.Combine(folder, "wmi");
+            // Its logs stay apart: each new log folder expires the oldest ones, the test process's too.
+            start.EnvironmentVariables["OBROTRO_HDXRT_TEMP"] = Path.Combine(folder, "logs");
             Process = Process.Start(start);
             try
             {
@@ -78,7 +80,7 @@ namespace MediaEngine.Tests
         /// </summary>
         public JArray Instances(string className)
         {
-            string path = Path.Combine(wmiFolder, "root.Obrotro_HDXRTConnector.json");
+            string path = Path.Combine(folder, "wmi", "root.Obrotro_HDXRTConnector.json");
             return File.Exists(path) ? (JArray)JObject.Parse(File.ReadAllText(path))[className] ?? new JArray() : new JArray();
         }
 
@@ -90,10 +92,17 @@ namespace MediaEngine.Tests
 
         public void Dispose()
         {
-            if (!Process.HasExited)
-                Stop();
-            if (Directory.Exists(wmiFolder))
-                Directory.Delete(wmiFolder, true);
+            try
+            {
+                if (!Process.HasExited)
+                    Stop();
+            }
+            finally
+            {
+                if (!Process.HasExited)
+                    Process.Kill();
+            }
+            Directory.Delete(folder, true);
         }
     }
 
@@ -153,12 +162,10 @@ namespace MediaEngine.Tests
 
                     // Devices follow the engine's list: a changed one is updated, a gone one revoked.
                     Func<string, string, JObject> device = (type, name) => new JObject { ["Type"] = type, ["UniqueId"] = name, ["Name"] = name, ["IsAvailable"] = true };
-                    var list = new JObject
-                    {
-                        ["availableVideoInputDevices"] = new JArray(device("DVDT_VideoCapture", "cam")),
-                        ["availableAudioInputDevices"] = new JArray(device("DVDT_AudioCapture", "mic1"), device("DVDT_AudioCapture", "mic2")),
-                        ["availableAudioOutputDevices"] = new JArray(device("DVDT_AudioRender", "spk"))
-                    };
+                    var list = (JObject)devices.DeepClone();
+                    list["availableVideoInputDevices"] = new JArray(device("DVDT_VideoCapture", "cam"));
+                    list["availableAudioInputDevices"] = new JArray(device("DVDT_AudioCapture", "mic1"), device("DVDT_AudioCapture", "mic2"));
+                    list["availableAudioOutputDevices"] = new JArray(device("DVDT_AudioRender", "spk"));
                     Func<string[]> names = () => mine("Obrotro_HDXRTConnector_Device").Select(d => (string)d["Device_Name"]).OrderBy(n => n).ToArray();
                     Library.Engine.Notify("IEndpointEvents_OnDeviceAvailabilityChanged", list.ToString(Formatting.None));
                     Wait.Until(() => names().SequenceEqual(new[] { "cam", "mic1", "mic2", "spk" }));

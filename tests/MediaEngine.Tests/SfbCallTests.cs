@@ -259,7 +259,7 @@ namespace MediaEngine.Tests
                 Assert.Contains("Mode=\"DVMM_SENDRECV\"", (string)Com.Out(audio, "GetQoeXmlMediaLine"));
                 Assert.Contains("Mode=\"DVMM_SENDONLY\"", (string)Com.Out(video, "GetQoeXmlMediaLine"));
                 c.Sfb.Engine.Notify("IEndpointEvents_OnTerminalSystemEnvironmentSet", "{\"QoeXmlEndpointLine\":\"<Endpoint xmlns:v2=\\\"ms-rtcp-metrics.v2\\\" v2:OS=\\\"Linux\\\"/>\"}");
-                Wait.Until(() => MediaEngineLibrary.Instance.HardwareCaps.QoeXmlEndpointLine != null);
+                Wait.Until(() => (MediaEngineLibrary.Instance.HardwareCaps.QoeXmlEndpointLine ?? "").Contains("Linux"));
                 Assert.Contains("v2:OS=\"HDXRTME: Linux\"", (string)Com.Out(c.Call, "GetQoeXmlEndpointLine"));
                 Assert.False((bool)Com.Get(Com.Out(audio, "GetDiagnosticData"), "ConnectivityCheckFailed"));
                 List<string> speakers = new List<string>();

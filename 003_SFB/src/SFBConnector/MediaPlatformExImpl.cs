@@ -198,7 +198,11 @@ namespace SFBConnector
                 PairingState = newState;
             }
             if (newState == MM_EX_VDI_PAIRING_STATE.MM_EX_VDI_PAIRING_STATE_CONNECTED)
+            {
                 connected.Set();
+                // The transcoder writes its media stream in the version the engine speaks.
+                MediaPlaybackHelpers.SetMediaEngineVersion(sender.RemoteVersion);
+            }
             if (newState != oldState)
                 PairingStateChanged?.Invoke(this, oldState, newState);
             // The edge check has ended once it unblocked the calls.
@@ -443,7 +447,7 @@ namespace SFBConnector
         /// The device in use for the sound's role; before the engine reported one, the default
         /// communication device, then the default device. None when the engine lists none.
         /// </summary>
-        internal static List<Device> PlaybackDevices(MM_EX_FEEDBACK_SOUND sound)
+        private static List<Device> PlaybackDevices(MM_EX_FEEDBACK_SOUND sound)
         {
             MediaControls controls = mediaEngine.Endpoint.MediaControls;
             bool ringing = sound == MM_EX_FEEDBACK_SOUND.MM_EX_RINGING_SOUND || sound == MM_EX_FEEDBACK_SOUND.MM_EX_VIDEO_CALL_RINGING_SOUND ||
