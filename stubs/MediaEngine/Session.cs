@@ -85,8 +85,9 @@ namespace MediaEngineStandIn
                         HandleRequest(msgId, cseq, size > 0 ? Encoding.UTF8.GetString(payload) : "{}");
                 }
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
+                // The client went away, or a failed write closed the connection.
             }
             client.Close();
         }

@@ -30,10 +30,10 @@ namespace MediaEngine.Tests
 
         public RunningService()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = StandInEngine.TestDirectory;
             while (!Directory.Exists(Path.Combine(dir, "002_MediaEngineNetService")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            string configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
+            string configuration = new DirectoryInfo(StandInEngine.TestDirectory).Parent.Name;
             string exe = Path.Combine(dir, "002_MediaEngineNetService", "bin", configuration, "net48", "MediaEngineNetService.exe");
             Directory.CreateDirectory(folder);
             var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(folder, "lock") + " \"" + exe + "\"") { UseShellExecute = false };

@@ -91,7 +91,7 @@ namespace MediaEngine.Tests
 
         public SfbEngine()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = StandInEngine.TestDirectory;
             while (!File.Exists(Path.Combine(dir, "examples", "SfbHost", "devices.json")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             File.Copy(Path.Combine(dir, "examples", "SfbHost", "devices.json"), DevicesFile);

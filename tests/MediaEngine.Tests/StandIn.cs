@@ -40,14 +40,19 @@ namespace MediaEngine.Tests
         }
 
         /// <summary>
+        /// The folder of the test assembly (bin/Configuration/net48/).
+        /// </summary>
+        public static readonly string TestDirectory = Path.GetDirectoryName(typeof(StandInEngine).Assembly.Location) + "/";
+
+        /// <summary>
         /// Path of a stand-in's build output (stubs/Name/bin/Configuration/net48/File).
         /// </summary>
         public static string FindStub(string name, string file)
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = StandInEngine.TestDirectory;
             while (dir != null && !Directory.Exists(Path.Combine(dir, "stubs")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            string configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
+            string configuration = new DirectoryInfo(StandInEngine.TestDirectory).Parent.Name;
             return Path.Combine(dir, "stubs", name, "bin", configuration, "net48", file);
         }
 
@@ -91,7 +96,7 @@ namespace MediaEngine.Tests
             if (engine == null)
             {
                 string devices = Path.Combine(Path.GetTempPath(), "standin-devices-" + Process.GetCurrentProcess().Id + ".json");
-                File.WriteAllText(devices, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "devices.json")));
+                File.WriteAllText(devices, File.ReadAllText(Path.Combine(StandInEngine.TestDirectory, "devices.json")));
                 engine = new StandInEngine(devicesFile: devices);
             }
             if (client == null || RmepObject.ConnectedClient != client)
