@@ -51,6 +51,12 @@ namespace SfbHost
 
             platform.Initialize(true);
             Print("PairingState " + Get(platform, "PairingState"));
+            if (Get(platform, "PairingState").ToString() != "MM_EX_VDI_PAIRING_STATE_CONNECTED")
+            {
+                Print("no Media Engine at the configured address");
+                platform.Shutdown();
+                return 1;
+            }
 
             // Audio and video (0x10000 | 0x20000), capture and render (1 | 2).
             MediaCollectionExImpl devices = (MediaCollectionExImpl)Out(platform, "QueryMediaDevices", 0x30000u, 3u);
