@@ -164,16 +164,24 @@ namespace MediaEngine.Tests
         /// </summary>
         public static T OnDispatcher<T>(Func<T> action)
         {
+            return OnDispatcher(CallDispatcher.Default, action, 10000);
+        }
+
+        /// <summary>
+        /// Runs the action on the given dispatcher and waits for it, passing on its exception.
+        /// </summary>
+        public static T OnDispatcher<T>(CallDispatcher dispatcher, Func<T> action, int timeoutMs)
+        {
             T result = default(T);
             Exception error = null;
             ManualResetEvent done = new ManualResetEvent(false);
-            CallDispatcher.Default.AsyncInvoke(() =>
+            dispatcher.AsyncInvoke(() =>
             {
                 try { result = action(); }
                 catch (Exception e) { error = e; }
                 done.Set();
             });
-            Assert.True(done.WaitOne(10000), "dispatcher timed out");
+            Assert.True(done.WaitOne(timeoutMs), "dispatcher timed out");
             if (error != null)
                 throw new Exception("on dispatcher", error);
             return result;

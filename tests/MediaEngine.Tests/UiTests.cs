@@ -39,19 +39,7 @@ namespace MediaEngine.Tests
 
         public static T OnUi<T>(Func<T> action)
         {
-            T result = default(T);
-            Exception error = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            ui.AsyncInvoke(() =>
-            {
-                try { result = action(); }
-                catch (Exception e) { error = e; }
-                done.Set();
-            });
-            Assert.True(done.WaitOne(20000), "UI thread timed out");
-            if (error != null)
-                throw new Exception("on UI thread", error);
-            return result;
+            return Library.OnDispatcher(ui, action, 20000);
         }
 
         public static void OnUi(Action action)

@@ -175,7 +175,7 @@ namespace MediaEngine.Model
         /// <summary>
         /// Helper to apply all Media Engine settings.
         /// </summary>
-        private void ApplyMediaSettings()
+        internal void ApplyMediaSettings()
         {
             // MS Media Stack settings
             this.Endpoint.MediaControls.SetDefaultMicrophoneGainControl(MediaControlsSettingsStorage.ReadMGC(), null, null);
