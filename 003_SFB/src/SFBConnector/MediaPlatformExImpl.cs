@@ -367,8 +367,7 @@ namespace SFBConnector
         }
 
         /// <summary>
-        /// The device the engine uses for the role; before the engine reported one, the endpoint's
-        /// default communication device, then its default device.
+        /// The device the engine uses for the role (DeviceInUse).
         /// </summary>
         public void QueryDefaultDevice(MM_EX_EXTENDED_MEDIA_TYPE eMediaType, MM_EX_ATTACH_POINT eAttachPoint, out IMediaDeviceEx ppMediaDevice)
         {
@@ -376,7 +375,16 @@ namespace SFBConnector
             MediaControls controls = mediaEngine.Endpoint.MediaControls;
             Device active = role == DVDeviceType.DVDT_AudioCapture ? controls.ActiveAudioInput : role == DVDeviceType.DVDT_AudioRender ? controls.ActiveAudioOutput : controls.ActiveVideoInput;
             IList<Device> available = role == DVDeviceType.DVDT_AudioCapture ? controls.AvailableAudioInputDevices : role == DVDeviceType.DVDT_AudioRender ? controls.AvailableAudioOutputDevices : controls.AvailableVideoInputDevices;
-            ppMediaDevice = FindDevice(active ?? available.FirstOrDefault(d => d.IsDefaultCommunicationsDevice) ?? available.FirstOrDefault(d => d.IsDefaultDevice));
+            ppMediaDevice = FindDevice(DeviceInUse(active, available));
+        }
+
+        /// <summary>
+        /// The device the engine uses; before it reported one, the default communication device,
+        /// then the default device.
+        /// </summary>
+        private static Device DeviceInUse(Device active, IList<Device> available)
+        {
+            return active ?? available.FirstOrDefault(d => d.IsDefaultCommunicationsDevice) ?? available.FirstOrDefault(d => d.IsDefaultDevice);
         }
 
         /// <summary>
@@ -444,8 +452,7 @@ namespace SFBConnector
         }
 
         /// <summary>
-        /// The device in use for the sound's role; before the engine reported one, the default
-        /// communication device, then the default device. None when the engine lists none.
+        /// The device in use for the sound's role (DeviceInUse); none when the engine lists none.
         /// </summary>
         private static List<Device> PlaybackDevices(MM_EX_FEEDBACK_SOUND sound)
         {
@@ -455,8 +462,7 @@ namespace SFBConnector
                 sound == MM_EX_FEEDBACK_SOUND.MM_EX_PRIVATE_LINE_RINGING_SOUND || sound == MM_EX_FEEDBACK_SOUND.MM_EX_RESPONSE_GROUP_RINGING_SOUND ||
                 sound == MM_EX_FEEDBACK_SOUND.MM_EX_TEAM_RINGING_SOUND;
             IList<Device> available = ringing ? controls.AvailableAudioRingingDevices : controls.AvailableAudioOutputDevices;
-            Device device = (ringing ? controls.ActiveRingingDevice : controls.ActiveAudioOutput)
-                ?? available.FirstOrDefault(d => d.IsDefaultCommunicationsDevice) ?? available.FirstOrDefault(d => d.IsDefaultDevice);
+            Device device = DeviceInUse(ringing ? controls.ActiveRingingDevice : controls.ActiveAudioOutput, available);
             return device == null ? new List<Device>() : new List<Device> { device };
         }
 
