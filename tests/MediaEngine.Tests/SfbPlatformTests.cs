@@ -320,6 +320,13 @@ namespace MediaEngine.Tests
                 Assert.False(StatusNotification.Enabled);
                 Assert.Null(StatusNotification.Client);
                 new MediaPlatformExImpl().Shutdown();
+
+                // The next platform's devices do not bring back those of the one shut down.
+                MediaPlatformExImpl next = sfb.Start();
+                Wait.Until(() => Published(service, "Obrotro_HDXRTConnector_Device", ClientId(next)).Count() == 5);
+                Thread.Sleep(1000);
+                next.Shutdown();
+                Assert.Empty(Published(service, "Obrotro_HDXRTConnector_Device", id));
             }
         }
 

@@ -86,8 +86,9 @@ namespace MediaEngine.WMI
         }
 
         /// <summary>
-        /// Only the timer is stopped here. The event subscriptions made in the constructor stay
-        /// attached.
+        /// Stops the timer and leaves the library's device and call events and the reconnects:
+        /// their handlers connect on demand, so a disposed client would publish again under its
+        /// old ID when the library connects anew.
         /// </summary>
         public void Dispose()
         {
@@ -96,6 +97,10 @@ namespace MediaEngine.WMI
                 updateCallStatsTimer.Stop();
                 updateCallStatsTimer = null;
             }
+            jsonRpcClient.OnReconnect -= JsonRpcClient_OnReconnect;
+            MediaEngineLibrary.Instance.Endpoint.OnDeviceAvailabilityChanged -= OnDeviceAvailabilityChanged;
+            MediaEngineLibrary.Instance.Endpoint.MediaCalls.OnCallCreated -= OnMediaCallCreated;
+            MediaEngineLibrary.Instance.Endpoint.MediaCalls.OnCallRemoved -= OnMediaCallRemoved;
         }
 
         void UpdateStatus(RmepClient client, ClientStatus status)
