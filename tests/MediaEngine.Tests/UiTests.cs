@@ -167,13 +167,22 @@ namespace MediaEngine.Tests
         }
     }
 
-    public class UiTests
+    public class UiTests : IDisposable
     {
-        static string TempDir()
+        readonly List<string> tempDirs = new List<string>();
+
+        string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ui-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            tempDirs.Add(dir);
             return dir;
+        }
+
+        public void Dispose()
+        {
+            foreach (string dir in tempDirs)
+                Directory.Delete(dir, true);
         }
 
         [Fact]
