@@ -22,11 +22,26 @@ namespace MediaEngineStandIn
         [Request("IDevice_GetVolume")]
         static object GetVolume(Session session, JObject request)
         {
+            return new JObject { ["GetVolume"] = VolumeOf(request) };
+        }
+
+        /// <summary>
+        /// A device has one volume here: its master volume is the volume last set on it.
+        /// </summary>
+        [Request("IDevice_GetMasterVolume")]
+        static object GetMasterVolume(Session session, JObject request)
+        {
+            ModelRequests.DeviceOfType(request["Type"], request["UniqueId"]);
+            return new JObject { ["GetMasterVolume"] = VolumeOf(request) };
+        }
+
+        static int VolumeOf(JObject request)
+        {
             int volume;
             lock (volumes)
                 if (!volumes.TryGetValue(request["Type"] + "/" + request["UniqueId"], out volume))
                     volume = 100;
-            return new JObject { ["GetVolume"] = volume };
+            return volume;
         }
 
         [Request("IDevice_SetVolume")]

@@ -104,6 +104,55 @@ namespace MediaEngineStandIn
         [Request("ICall_Transfer")]
         static object Transfer(Session session, JObject request) { return CallState(session, request, "ICallEvents_OnCallState", "DVCS_TRANSFER_IN_PROGRESS", "DVCM_LOCAL_HOLD"); }
 
+        /// <summary>
+        /// This side's call is held while the call to the target is placed.
+        /// </summary>
+        [Request("ICall_DualTransfer")]
+        static object DualTransfer(Session session, JObject request)
+        {
+            CallState(session, request, "ICallEvents_OnCallState", "DVCS_ESTABLISHED", "DVCM_LOCAL_HOLD");
+            return TransferredCall(session, "call", request["targetURL"], request["targetDisplayName"]);
+        }
+
+        [Request("ICall_AcceptTransfer")]
+        static object AcceptTransfer(Session session, JObject request) { return AcceptOfferedTransfer(session, request, "call"); }
+
+        [Request("ISIPCall_AcceptTransfer")]
+        static object SIPAcceptTransfer(Session session, JObject request) { return AcceptOfferedTransfer(session, request, "sipcall"); }
+
+        /// <summary>
+        /// A transfer offer that the engine sent (typed on the console: notify
+        /// ICallEvents_OnTransferOffered or ISIPCallEvents_OnTransferOffered) is kept on its call
+        /// until it is accepted.
+        /// </summary>
+        public static void TransferOffered(Session session, string msgId, JObject offer)
+        {
+            JObject call;
+            if (Table(session, msgId.StartsWith("ISIP") ? "sipcall" : "call").TryGetValue((string)offer["call_CallID"] ?? "", out call))
+                call["TransferOffer"] = offer.DeepClone();
+        }
+
+        static object AcceptOfferedTransfer(Session session, JObject request, string kind)
+        {
+            JObject call = Find(session, kind, request["CallID"]);
+            JObject offer = call["TransferOffer"] as JObject;
+            if (offer == null)
+                throw new FaultException("No transfer offered on " + kind + " " + call["CallID"]);
+            call.Remove("TransferOffer");
+            return TransferredCall(session, kind, offer["targetURL"], offer["targetDisplayName"]);
+        }
+
+        /// <summary>
+        /// The call a transfer leads to: created and notified as a new call, then invited and
+        /// answered at once by the stand-in's far end.
+        /// </summary>
+        static object TransferredCall(Session session, string kind, JToken targetURL, JToken targetDisplayName)
+        {
+            JObject reply = (JObject)(kind == "sipcall" ? CreateNewSIPCall(session, null) : NewCall(session, session.NewId("call"), targetURL, targetDisplayName));
+            CallState(session, reply, kind == "sipcall" ? "ISIPCallEvents_OnCallState" : "ICallEvents_OnCallState", "DVCS_CALL_INVITING", "DVCM_IDLE", "DVCS_ESTABLISHED", "DVCM_ACTIVE");
+            return reply;
+        }
+
         [Request("ICall_Hangup")]
         static object Hangup(Session session, JObject request) { return CallState(session, request, "ICallEvents_OnCallState", "DVCS_FINISHED", "DVCM_IDLE"); }
 
@@ -179,10 +228,56 @@ namespace MediaEngineStandIn
         #region FECC and presentations: each names its call
 
         [Request("IFECCManager_IsPanSupported")]
-        static object IsPanSupported(Session session, JObject request)
+        static object IsPanSupported(Session session, JObject request) { return WhileEstablished(session, request, "IsPanSupported"); }
+
+        [Request("IFECCManager_IsTiltSupported")]
+        static object IsTiltSupported(Session session, JObject request) { return WhileEstablished(session, request, "IsTiltSupported"); }
+
+        [Request("IFECCManager_IsZoomSupported")]
+        static object IsZoomSupported(Session session, JObject request) { return WhileEstablished(session, request, "IsZoomSupported"); }
+
+        [Request("IFECCManager_IsFocusSupported")]
+        static object IsFocusSupported(Session session, JObject request) { return WhileEstablished(session, request, "IsFocusSupported"); }
+
+        [Request("IFECCManager_IsMotionVideoSupported")]
+        static object IsMotionVideoSupported(Session session, JObject request) { return WhileEstablished(session, request, "IsMotionVideoSupported"); }
+
+        [Request("IFECCManager_IsNormalResolutionSISupported")]
+        static object IsNormalResolutionSISupported(Session session, JObject request) { return WhileEstablished(session, request, "IsNormalResolutionSISupported"); }
+
+        [Request("IFECCManager_IsDoubleResolutionSISupported")]
+        static object IsDoubleResolutionSISupported(Session session, JObject request) { return WhileEstablished(session, request, "IsDoubleResolutionSISupported"); }
+
+        [Request("IOutgoingPresentation_CanBeShared")]
+        static object CanBeShared(Session session, JObject request) { return WhileEstablished(session, request, "CanBeShared"); }
+
+        /// <summary>
+        /// A camera can be steered, and a window shared, once the call is up.
+        /// </summary>
+        static object WhileEstablished(Session session, JObject request, string name)
         {
-            // A camera can be steered once the call is up.
-            return new JObject { ["IsPanSupported"] = (string)Find(session, "call", request["CallID"])["State"] == "DVCS_ESTABLISHED" };
+            return new JObject { [name] = (string)Find(session, "call", request["CallID"])["State"] == "DVCS_ESTABLISHED" };
+        }
+
+        /// <summary>
+        /// The far end's video sources are the cameras of the devices file, numbered from 1.
+        /// </summary>
+        [Request("IFECCManager_GetVideoSourceIDs")]
+        static object GetVideoSourceIDs(Session session, JObject request)
+        {
+            Find(session, "call", request["CallID"]);
+            return new JObject { ["GetVideoSourceIDs"] = new JArray(Enumerable.Range(1, ((JArray)Program.ReadDevices()["availableVideoInputDevices"]).Count)) };
+        }
+
+        [Request("IFECCManager_VideoSourceName")]
+        static object VideoSourceName(Session session, JObject request)
+        {
+            Find(session, "call", request["CallID"]);
+            JArray cameras = (JArray)Program.ReadDevices()["availableVideoInputDevices"];
+            int id = (int?)request["VideoSourceID"] ?? 0;
+            if (id < 1 || id > cameras.Count)
+                throw new FaultException("No video source with ID " + request["VideoSourceID"]);
+            return new JObject { ["VideoSourceName"] = cameras[id - 1]["Name"] };
         }
 
         [Request("IFECCManager_SendCommandPTZF")]
@@ -290,13 +385,21 @@ namespace MediaEngineStandIn
         [Request("IMediaControls_SetPreferredDevice")]
         static object SetPreferredDevice(Session session, JObject request)
         {
-            int type = (int?)request["type"] ?? 0;
-            if (type < 1 || type >= roles.Length)
-                throw new FaultException("No device role " + request["type"]);
-            string list = type == 4 ? "availableAudioRingingDevices" : "available" + roles[type] + "Devices";
-            JObject device = Device(list, request["device_UniqueId"]);
+            JObject device = DeviceOfType(request["type"], request["device_UniqueId"]);
+            int type = (int)request["type"];
             session.AfterReply(() => session.Notify("IEndpointEvents_OnDeviceSelectionChanged", new JObject { ["active" + roles[type]] = device }));
             return null;
+        }
+
+        /// <summary>
+        /// The device of the role (a DVDeviceType) with the unique ID.
+        /// </summary>
+        internal static JObject DeviceOfType(JToken type, JToken uniqueId)
+        {
+            int role = (int?)type ?? 0;
+            if (role < 1 || role >= roles.Length)
+                throw new FaultException("No device role " + type);
+            return Device(role == 4 ? "availableAudioRingingDevices" : "available" + roles[role] + "Devices", uniqueId);
         }
 
         [Request("IMediaControls_AudioInputVolume")]
@@ -362,6 +465,41 @@ namespace MediaEngineStandIn
         }
 
         /// <summary>
+        /// Finds the conference by its URI; a URI that none has yet makes a new conference.
+        /// </summary>
+        [Request("IConferences_Join")]
+        static object JoinConference(Session session, JObject request)
+        {
+            JObject conference = ConferenceByURI(session, request["confUri"]);
+            if (conference != null)
+                return new JObject { ["ID"] = conference["ID"] };
+            conference = new JObject { ["ID"] = session.NewId("conf"), ["URI"] = request["confUri"], ["ConversationID"] = request["conversationId"], ["ConnectionState"] = "DVCCS_InitializationPending" };
+            return Created(session, "conference", "ID", conference, "IConferencesEvents_OnConferenceCreated", "conference");
+        }
+
+        [Request("IConferences_GetConferenceByURI")]
+        static object GetConferenceByURI(Session session, JObject request)
+        {
+            JObject conference = ConferenceByURI(session, request["uri"]);
+            if (conference == null)
+                throw new FaultException("No conference with URI " + request["uri"]);
+            return new JObject { ["ID"] = conference["ID"] };
+        }
+
+        static JObject ConferenceByURI(Session session, JToken uri)
+        {
+            if (uri == null || uri.Type != JTokenType.String)
+                throw new FaultException("No conference URI given");
+            return Table(session, "conference").Values.FirstOrDefault(c => (string)c["URI"] == (string)uri);
+        }
+
+        [Request("IConference_Accept")]
+        static object AcceptConference(Session session, JObject request) { return CreateConferenceCall(session, request); }
+
+        [Request("IConference_Initialize")]
+        static object InitializeConference(Session session, JObject request) { return CreateConferenceCall(session, request); }
+
+        /// <summary>
         /// Dials into the conference: a call is created for it, the conference becomes active and
         /// this endpoint joins it as a participant.
         /// </summary>
@@ -371,7 +509,9 @@ namespace MediaEngineStandIn
             JObject conference = Find(session, "conference", request["ID"]);
             JObject reply = (JObject)NewCall(session, session.NewId("call"), conference["URI"], null);
             conference["ConnectionState"] = "DVCCS_Active";
-            JObject self = new JObject { ["URI"] = SelfURI(session), ["IsSelf"] = true, ["State"] = "DVPS_Connected" };
+            // A connected participant can be held, hung up and muted (DVAllowedParticipantAction).
+            JObject self = new JObject { ["URI"] = SelfURI(session), ["IsSelf"] = true, ["State"] = "DVPS_Connected", ["AllowedActions"] = 1 | 4 | 8 };
+            Table(session, "participant")[(string)self["URI"]] = self;
             session.AfterReply(() =>
             {
                 session.Notify("IConferenceEvents_OnNewConferenceConnectionState", new JObject { ["conference_ID"] = conference["ID"], ["newState"] = "DVCCS_Active" });
@@ -386,6 +526,7 @@ namespace MediaEngineStandIn
             JObject conference = Find(session, "conference", request["ID"]);
             conference["ConnectionState"] = "DVCCS_Finished";
             string self = SelfURI(session);
+            Table(session, "participant").Remove(self);
             session.AfterReply(() =>
             {
                 session.Notify("IParticipantsEvents_OnParticipantRemoved", new JObject { ["conference_ID"] = conference["ID"], ["participant_URI"] = self });
@@ -408,6 +549,17 @@ namespace MediaEngineStandIn
         {
             Removed(session, "conference", (string)Find(session, "conference", request["ID"])["ID"], "IConferencesEvents_OnConferenceRemoved", "conference_ID");
             return null;
+        }
+
+        /// <summary>
+        /// The action is allowed when all its flags are among the participant's allowed actions.
+        /// </summary>
+        [Request("IParticipant_IsActionAllowed")]
+        static object IsActionAllowed(Session session, JObject request)
+        {
+            JObject participant = Find(session, "participant", request["URI"]);
+            int action = (int?)request["ac"] ?? 0;
+            return new JObject { ["IsActionAllowed"] = action != 0 && ((int)participant["AllowedActions"] & action) == action };
         }
 
         static string SelfURI(Session session)
@@ -589,6 +741,16 @@ namespace MediaEngineStandIn
             string dial = ((string)request["dialString"] ?? "").Trim();
             string digits = new string(dial.Where(char.IsDigit).ToArray());
             return new JObject { ["NormalizeDialString"] = "tel:" + (dial.StartsWith("+") ? "+" : "") + digits };
+        }
+
+        /// <summary>
+        /// The emergency numbers the stand-in knows are 112 and 911, dialled as they are.
+        /// </summary>
+        [Request("IMicrosoftUCExtensions_IsEmergencyDialString")]
+        static object IsEmergencyDialString(Session session, JObject request)
+        {
+            string dial = ((string)request["dialString"] ?? "").Trim();
+            return new JObject { ["IsEmergencyDialString"] = dial == "112" || dial == "911" };
         }
 
         #endregion

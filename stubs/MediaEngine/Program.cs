@@ -2,7 +2,8 @@
 // It cannot be had here, so this plain RMEP server on loopback TCP lets the library's code run:
 // it answers the version request, answers every request with a reply of the same MsgId and CSeq
 // (built from the request where a handler exists, see the other files), sends the devices listed
-// in a JSON file, and refuses every licence activation, unlock or trial request with a FAULT.
+// in a JSON file, and refuses every licence activation, unlock, trial or computer ID request with
+// a FAULT. Requests without a handler have no reply type and get an empty reply.
 //
 // Usage: MediaEngineStandIn.exe [--port N] [--version major.minor] [--devices file.json]
 // Port 0 picks a free port. Once listening it prints "listening on port N". Each line on its

@@ -52,6 +52,8 @@ namespace MediaEngineStandIn
 
         public void Notify(string msgId, object payload)
         {
+            if (msgId.EndsWith("Events_OnTransferOffered"))
+                ModelRequests.TransferOffered(this, msgId, (JObject)payload);
             Send("NOTIFY", msgId, -1, payload);
         }
 

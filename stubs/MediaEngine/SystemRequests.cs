@@ -35,6 +35,12 @@ namespace MediaEngineStandIn
             throw new FaultException("No licence can be unlocked on this engine");
         }
 
+        [Request("ILicensing_ComputerID")]
+        static object ComputerID(Session session, JObject request)
+        {
+            throw new FaultException("No computer ID is given out for licensing by this engine");
+        }
+
         [Request("ILicensing_StartTrialPeriod")]
         static object StartTrialPeriod(Session session, JObject request)
         {

@@ -125,6 +125,12 @@ namespace MediaEngine.Tests
             Done((ok, err) => call.Transfer("sip:carol@example.com", "Carol", ok, err));
             Wait.Until(() => call.State == DVCallState.DVCS_TRANSFER_IN_PROGRESS);
             Assert.Equal("sip:carol@example.com", call.TransferTargetURL);
+            Library.Engine.Notify("ICallEvents_OnTransferOffered", "{call_CallID:'" + call.CallID + "',targetURL:'sip:dave@example.com',targetDisplayName:'Dave'}");
+            Wait.Until(() => call.TransferTargetURL == "sip:dave@example.com");
+            Call transferred = Get<Call>((ok, err) => call.AcceptTransfer((s, c) => ok(c), err));
+            Assert.NotSame(call, transferred);
+            Assert.Same(transferred, Ep.Calls.AsReadOnlyMap()[transferred.CallID]);
+            Wait.Until(() => transferred.State == DVCallState.DVCS_ESTABLISHED);
             Done((ok, err) => call.Hangup(ok, err));
             Wait.Until(() => call.State == DVCallState.DVCS_FINISHED);
 
@@ -182,6 +188,12 @@ namespace MediaEngine.Tests
             Wait.Until(() => conference.Participants.AsReadOnlyMap().Count == 0);
             Done((ok, err) => conference.Remove(ok, err));
             Wait.Until(() => !Ep.Conferences.AsReadOnlyMap().ContainsKey(conference.ID));
+
+            Conference joined = Get<Conference>((ok, err) => Ep.Conferences.Join("sip:meeting@example.com", "conversation-1", (s, c) => ok(c), err));
+            Assert.Equal("sip:meeting@example.com", joined.URI);
+            Assert.Same(joined, Get<Conference>((ok, err) => Ep.Conferences.Join("sip:meeting@example.com", "conversation-1", (s, c) => ok(c), err)));
+            Assert.Same(joined, Get<Conference>((ok, err) => Ep.Conferences.GetConferenceByURI("sip:meeting@example.com", (s, c) => ok(c), err)));
+            Done((ok, err) => joined.Remove(ok, err));
             Done((ok, err) => Ep.ConferenceServices.RemoveService(service.URI, ok, err));
             Wait.Until(() => !Ep.ConferenceServices.AsReadOnlyMap().ContainsKey(service.URI));
         }

@@ -210,12 +210,7 @@ namespace MediaEngine.JsonRpc
                             // In message mode a single message can be longer than the buffer, so
                             // reading goes on until IsMessageComplete.
                             if (JsonRpcPipeFraming.IsUnix)
-                            {
-                                byte[] message = JsonRpcPipeFraming.Read(pipe);
-                                done = message == null;
-                                if (!done)
-                                    ms.Write(message, 0, message.Length);
-                            }
+                                done = !JsonRpcPipeFraming.ReadTo(pipe, ms);
                             else do
                             {
                                 byte[] data0 = new byte[1024];

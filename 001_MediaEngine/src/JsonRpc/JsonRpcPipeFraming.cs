@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Pipes;
 
 namespace MediaEngine.JsonRpc
@@ -29,6 +30,17 @@ namespace MediaEngine.JsonRpc
     {
       byte[] length = ReadExactly(pipe, 4);
       return length == null ? null : ReadExactly(pipe, BitConverter.ToInt32(length, 0));
+    }
+
+    /// <summary>
+    /// Copies the next message to the stream; false when the other end closed the pipe.
+    /// </summary>
+    public static bool ReadTo(PipeStream pipe, Stream target)
+    {
+      byte[] message = Read(pipe);
+      if (message != null)
+        target.Write(message, 0, message.Length);
+      return message != null;
     }
 
     private static byte[] ReadExactly(PipeStream pipe, int count)

@@ -350,12 +350,7 @@ namespace MediaEngine.JsonRpc
           using (MemoryStream ms = new MemoryStream())
           {
             if (JsonRpcPipeFraming.IsUnix)
-            {
-              byte[] message = JsonRpcPipeFraming.Read(pipe);
-              done = message == null;
-              if (!done)
-                ms.Write(message, 0, message.Length);
-            }
+              done = !JsonRpcPipeFraming.ReadTo(pipe, ms);
             // Read the message until we have received all of it
             else do
             {

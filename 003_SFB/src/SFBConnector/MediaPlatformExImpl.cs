@@ -342,11 +342,21 @@ namespace SFBConnector
         {
             MediaCollectionExImpl result = new MediaCollectionExImpl();
             lock (deviceCollection)
+            {
                 foreach (MM_EX_MEDIA_TYPE type in new[] { MM_EX_MEDIA_TYPE.MM_EX_MT_AUDIO, MM_EX_MEDIA_TYPE.MM_EX_MT_VIDEO })
+                {
                     foreach (MM_EX_MEDIA_DIRECTION direction in new[] { MM_EX_MEDIA_DIRECTION.MM_EX_MD_CAPTURE, MM_EX_MEDIA_DIRECTION.MM_EX_MD_RENDER })
+                    {
                         if ((ulMediaTypes & (uint)type) != 0 && (ulMediaDirections & (uint)direction) != 0)
+                        {
                             foreach (MediaDeviceExImpl device in deviceCollection.GetDevices(type, direction) ?? Enumerable.Empty<MediaDeviceExImpl>())
+                            {
                                 result.AddToCollection(device);
+                            }
+                        }
+                    }
+                }
+            }
             ppDeviceCollection = result;
         }
 
