@@ -259,25 +259,30 @@ namespace MediaEngineStandIn
             return new JObject { [name] = (string)Find(session, "call", request["CallID"])["State"] == "DVCS_ESTABLISHED" };
         }
 
-        /// <summary>
-        /// The far end's video sources are the cameras of the devices file, numbered from 1.
-        /// </summary>
         [Request("IFECCManager_GetVideoSourceIDs")]
         static object GetVideoSourceIDs(Session session, JObject request)
         {
-            Find(session, "call", request["CallID"]);
-            return new JObject { ["GetVideoSourceIDs"] = new JArray(Enumerable.Range(1, ((JArray)Program.ReadDevices()["availableVideoInputDevices"]).Count)) };
+            return new JObject { ["GetVideoSourceIDs"] = new JArray(Enumerable.Range(1, VideoSources(session, request).Count)) };
         }
 
         [Request("IFECCManager_VideoSourceName")]
         static object VideoSourceName(Session session, JObject request)
         {
-            Find(session, "call", request["CallID"]);
-            JArray cameras = (JArray)Program.ReadDevices()["availableVideoInputDevices"];
+            JArray cameras = VideoSources(session, request);
             int id = (int?)request["VideoSourceID"] ?? 0;
             if (id < 1 || id > cameras.Count)
                 throw new FaultException("No video source with ID " + request["VideoSourceID"]);
             return new JObject { ["VideoSourceName"] = cameras[id - 1]["Name"] };
+        }
+
+        /// <summary>
+        /// The far end's video sources on the request's call are the cameras of the devices file,
+        /// numbered from 1.
+        /// </summary>
+        static JArray VideoSources(Session session, JObject request)
+        {
+            Find(session, "call", request["CallID"]);
+            return (JArray)Program.ReadDevices()["availableVideoInputDevices"];
         }
 
         [Request("IFECCManager_SendCommandPTZF")]
