@@ -55,6 +55,7 @@ namespace SfbHost
             {
                 Print("no Media Engine at the configured address");
                 platform.Shutdown();
+                AwaitUiThread();
                 return 1;
             }
 
@@ -117,6 +118,7 @@ namespace SfbHost
             CheckEdge(platform);
 
             platform.Shutdown();
+            AwaitUiThread();
             Print("PairingState " + Get(platform, "PairingState"));
             return 0;
         }
@@ -260,6 +262,20 @@ namespace SfbHost
                 return "none";
             object info = Out(device, "QueryProperty", E("MM_EX_DEVICE_PROPERTY_INFO"));
             return "\"" + Get(info, "Description") + "\" (" + Get(info, "MediaType") + ", " + Get(info, "MediaDirection") + ")";
+        }
+
+        /// <summary>
+        /// Waits until the plug-in's UI thread has run what Shutdown queued on it: the tray icon and
+        /// its balloon are removed there. A client goes on running after Shutdown; a host that
+        /// ended at once would have Mono finalize the icon after its X connection is closed, or
+        /// abort the thread while it removes the icon, which ends the process with an exception.
+        /// </summary>
+        static void AwaitUiThread()
+        {
+            object ui = Type.GetType("MediaEngine.Utils.StatusNotification, MediaEngine").GetField("callDispatcher", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ManualResetEvent done = new ManualResetEvent(false);
+            Call(ui, "AsyncInvoke", (Action)(() => done.Set()));
+            done.WaitOne();
         }
 
         static void Print(string line)
