@@ -297,6 +297,10 @@ namespace MediaEngine.JsonRpc
                 {
                     // Disconnect and Reconnect are both queued on the dispatcher, so they run
                     // after this one.
+                    if (pipe == null)
+                    {
+                        return;
+                    }
                     Disconnect();
                     Reconnect();
                 }
@@ -313,6 +317,10 @@ namespace MediaEngine.JsonRpc
             {
                 try
                 {
+                    if (pipe == null)
+                    {
+                        return;
+                    }
                     Disconnect();
                     Reconnect();
                 }
