@@ -399,13 +399,16 @@ namespace MediaEngine.Logging
         /// </summary>
         public void LogRaw(string message)
         {
-            // LogRaw does not take the lock that Log uses.
+            // LogRaw takes the same lock that Log uses.
             if (disableFileLogging)
             {
                 return;
             }
 
-            DoLog("", message);
+            lock (typeof(Logger))
+            {
+                DoLog("", message);
+            }
         }
 
         private void DoLog(string prefix, string message)
