@@ -120,7 +120,7 @@ namespace MediaEngine.RMEP
         {
             StringBuilder sb = new StringBuilder();
             string fieldprefix = prefix + "    ";
-            foreach (FieldInfo info in data.GetType().GetFields())
+            foreach (FieldInfo info in data.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type fieldType = info.FieldType;
                 var fieldtm = data;
