@@ -46,8 +46,7 @@ namespace MediaEngine.Utils
             SHA1 sha1 = SHA1.Create();
             String hash = "";
 
-            // If the file cannot be read, onError fires but execution continues with an empty
-            // hash, so the lookup below still runs and onSuccess or onError may be called again.
+            // If the file cannot be read, onError fires and the method returns without a lookup.
             try
             {
                 using (FileStream stream = File.OpenRead(filename))
@@ -65,6 +64,7 @@ namespace MediaEngine.Utils
                 {
                     onError();
                 }
+                return;
             }
             logger.Debug("Input file: " + filename + ", SHA1: " + hash);
 
@@ -84,11 +84,14 @@ namespace MediaEngine.Utils
                 mediaEngine.Endpoint.MediaSourceManager.CreateMediaSource(hash, filename,
                 (RmepObject obj, MediaSource result) =>
                 {
-                    // The handler keeps going after onError, so a null result still starts the
-                    // transcoder and later calls onSuccess with null.
-                    if (result == null && onError != null)
+                    // A null result reports onError and returns before the transcoder is started.
+                    if (result == null)
                     {
-                        onError();
+                        if (onError != null)
+                        {
+                            onError();
+                        }
+                        return;
                     }
 
                     string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -130,6 +133,8 @@ namespace MediaEngine.Utils
                     {
 
                         // Process each object in the audiotranscoder output
+                        try
+                        {
                         while (reader.Read())
                         {
                             var t = serializer.Deserialize(reader);
@@ -165,6 +170,11 @@ namespace MediaEngine.Utils
                                     result.StreamingEnd(null, null);
                                 });
                             }
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            logger.Error("Error reading AudioTranscoder output: ", ex);
                         }
                         // Waits only after the output is exhausted, so a transcoder that stalls
                         // without closing its output keeps this thread alive.
