@@ -372,11 +372,11 @@ namespace MediaEngine.Utils
                 (
                     () =>
                     {
-                        // Only the title is set; the text left from the last status balloon is
-                        // reused.
+                        // The body is the current status text, so it is never empty or stale.
                         if (balloonSettings != ShowBalloon.Hide)
                         {
                             notifyIcon.BalloonTipTitle = Resources.Status_Warning_NoVideo;
+                            notifyIcon.BalloonTipText = notifyIcon.Text;
                             notifyIcon.BalloonTipIcon = ToolTipIcon.Warning;
                             notifyIcon.ShowBalloonTip(5000);
                         }
