@@ -75,8 +75,8 @@ namespace MediaEngine.WMI
             }
 
             RTC_ClientID = obj.RTC_ClientID ;
-            // Device_Type is already a string, so a null Device_Type in obj throws here.
-            Device_Type = obj.Device_Type.ToString();
+            // Device_Type is already a string, so it is copied as is.
+            Device_Type = obj.Device_Type;
             Device_UniqueId = obj.Device_UniqueId;
             Device_Name = obj.Device_Name;
             Device_IsDefaultDevice = obj.Device_IsDefaultDevice;
