@@ -52,7 +52,7 @@ namespace MediaEngine.WindowTracking
             logger.Debug("*** OnDesktopUnlocked delegates:");
             foreach (Delegate d in invocationList)
             {
-                logger.Debug("    " + ((d == null) ? "null" : (d.Method.ToString() + " of " + d.Target.ToString())));
+                logger.Debug("    " + ((d == null) ? "null" : (d.Method.ToString() + " of " + ((d.Target == null) ? "static" : d.Target.ToString()))));
             }
         }
 
