@@ -19,6 +19,8 @@ namespace SFBConnector
 
         private readonly MediaPlatformExImpl mediaPlatform;
 
+        private volatile bool finished;
+
         public EdgeFallbackSession(RmepClient client, MediaPlatformExImpl mediaPlatform)
         {
             logger.MethodEnter();
@@ -108,12 +110,14 @@ namespace SFBConnector
                 call.Remove(null, delegate (RmepObject sender, RmepError error, object errorInfo)
                 {
                     logger.Error("Remove::OnError - " + error.ToString());
+                    finished = true;
                     client.updateBlockCalls(false);
                 }
                 );
             }
             else
             {
+                finished = true;
                 client.updateBlockCalls(false);
                 logger.Debug("Finished Edge test call");
             }
@@ -123,6 +127,7 @@ namespace SFBConnector
         {
             MediaPlatformExImpl.mediaEngine.Endpoint.MediaCalls.OnCallRemoved -= OnTestCallRemovedWithFallback;
             client.ConnectToFallback();
+            finished = true;
             client.updateBlockCalls(false);
             logger.Debug("Finished Edge test call");
         }
@@ -130,6 +135,7 @@ namespace SFBConnector
         private void OnTestCallRemoved(MediaEngine.Model.MediaCall removedCall)
         {
             MediaPlatformExImpl.mediaEngine.Endpoint.MediaCalls.OnCallRemoved -= OnTestCallRemoved;
+            finished = true;
             client.updateBlockCalls(false);
             logger.Debug("Finished Edge test call");
         }
@@ -149,7 +155,8 @@ namespace SFBConnector
         /// </summary>
         ~EdgeFallbackSession()
         {
-            client.updateBlockCalls(false);
+            if (!finished)
+                client.updateBlockCalls(false);
         }
     }
 }
