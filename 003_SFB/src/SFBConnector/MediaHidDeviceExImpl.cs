@@ -571,7 +571,7 @@ namespace SFBConnector
 
                     // The characters removed from the all-zero string match UCQ's length, so the
                     // total stays at 127.
-                    return new string('0', 127).Remove(0, hidControl.UCQ.Length).Insert(0, hidControl.UCQ);
+                    return new string('0', 127).Remove(0, (hidControl.UCQ ?? "").Length).Insert(0, hidControl.UCQ ?? "");
             }
         }
 
