@@ -112,6 +112,12 @@ namespace MediaEngine.Tests
                     Wait.Until(() => (playback = (JObject)Engine(sfb)?["playbacks"].SingleOrDefault()) != null && (int?)playback["Stops"] == 2);
                     Assert.Equal(new object[] { true, "spk-1" }, new object[] { (bool)playback["Loop"], (string)playback["Devices"].Single() });
                     Assert.Single(Sources);
+
+                    // Played again after the pause, the sound gets a new playback that replaces
+                    // the paused one.
+                    MediaPlayback paused = Playbacks.Single();
+                    Com.Call(hold, "Play");
+                    Wait.Until(() => Playbacks.Count() == 1 && Playbacks.Single() != paused);
                     Com.Call(hold, "Shutdown");
                     Wait.Until(() => Playbacks.Count() == 0);
                     Assert.Single(completed);
@@ -257,6 +263,38 @@ namespace MediaEngine.Tests
                     File.Delete(sfb.DevicesFile + ".playback.json");
                     File.Delete(wav);
                     File.Delete(copy);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A sound whose file is missing streams nothing and is done at once; a sound played after
+        /// it still works.
+        /// </summary>
+        [Fact]
+        public void ASoundWithoutItsFileCreatesNoSourceOrPlayback()
+        {
+            string wav = SfbPlaybackTests.Wave(100), missing = Path.Combine(Path.GetTempPath(), "missing-" + Guid.NewGuid().ToString("N") + ".wav");
+            using (SfbEngine sfb = new SfbEngine())
+            {
+                MediaPlatformExImpl platform = sfb.Start();
+                try
+                {
+                    object lost = Com.Out(platform, "CreateSoundPlayback", Com.E("MM_EX_DTMF1_SOUND"), missing, false);
+                    Com.Call(lost, "Play");
+                    Com.Call(Com.Out(platform, "CreateSoundPlayback", Com.E("MM_EX_DTMF2_SOUND"), wav, false), "Play");
+                    var engine = MediaEngineLibrary.Instance.Endpoint;
+                    Wait.Until(() => engine.MediaSourceManager.AsReadOnlyMap().Values.Any(s => s.FileName == wav && s.Complete));
+                    Assert.Equal(new[] { wav }, engine.MediaSourceManager.AsReadOnlyMap().Values.Select(s => s.FileName));
+                    Assert.Single(engine.MediaPlaybackManager.AsReadOnlyMap());
+                    var active = (System.Collections.IEnumerable)lost.GetType().GetField("activeInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    Assert.DoesNotContain(lost, active.Cast<object>());
+                }
+                finally
+                {
+                    platform.Shutdown();
+                    File.Delete(sfb.DevicesFile + ".playback.json");
+                    File.Delete(wav);
                 }
             }
         }

@@ -149,6 +149,11 @@ namespace SFBConnector
                                 return;
                             }
 
+                            if (this.mediaPlayback != null && this.mediaPlayback != mediaPlayback)
+                            {
+                                this.mediaPlayback.OnPlaybackCompleted -= OnMediaPlaybackCompleted;
+                                MediaPlaybackHelpers.RemoveMediaPlayback(this.mediaPlayback, MediaPlatformExImpl.mediaEngine, null, null);
+                            }
                             // Stored before the pending check so DoShutdown can release this
                             // playback too.
                             this.mediaPlayback = mediaPlayback;
@@ -170,6 +175,8 @@ namespace SFBConnector
                         () =>
                         {
                             logger.MethodEnter(string.Format("({0:X8})", instanceId));
+                            if (this.mediaPlayback == null || isShutdownPending)
+                                DoShutdown();
                         });
                     logger.MethodExit(string.Format("({0:X8})", instanceId));
                 },
@@ -177,6 +184,8 @@ namespace SFBConnector
                 () =>
                 {
                     logger.MethodEnter(string.Format("({0:X8})", instanceId));
+                    if (this.mediaPlayback == null || isShutdownPending)
+                        DoShutdown();
                 });
             logger.MethodExit(string.Format("({0:X8})", instanceId));
         }
