@@ -63,8 +63,8 @@ namespace MediaEngine.Model {
         /// replaces the first entry instead of failing.
         /// </summary>
         private void AddToClassRegistry() {
-            string k = CallID;
-            _registry[k] = this;
+            string key = CallID;
+            _registry[key] = this;
         }
 
         /// <summary>
@@ -72,8 +72,8 @@ namespace MediaEngine.Model {
         /// same id, that newer entry is removed.
         /// </summary>
         private void RemoveFromClassRegistry() {
-            string k = CallID;
-            _registry.Remove(k);
+            string key = CallID;
+            _registry.Remove(key);
         }
 
         /// <summary>

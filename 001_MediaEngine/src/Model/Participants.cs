@@ -260,7 +260,7 @@ namespace MediaEngine.Model
             if (this.Owner.ID != payload.conference_ID) return false;
 
             // The owning Conference is passed to subscribers as the event's first argument.
-            var callParentObject = this.Owner;
+            var conference = this.Owner;
 
             // Fields are copied from the payload before OnCreated so the URI key is set when the
             // participant is registered.
@@ -291,7 +291,7 @@ namespace MediaEngine.Model
             // AsReadOnlyMap.
             if (this._onParticipantCreated != null)
             {
-                this._onParticipantCreated(callParentObject, participant, payload.state, payload.reasonCode);
+                this._onParticipantCreated(conference, participant, payload.state, payload.reasonCode);
             }
             return true;
         }
@@ -325,7 +325,7 @@ namespace MediaEngine.Model
             var payload = (ParticipantsEvents.OnParticipantRemoved)notification;
             if (this.Owner.ID != payload.conference_ID) return false;
 
-            var callParentObject = this.Owner;
+            var conference = this.Owner;
 
             var URI = payload.participant_URI;
             // An unknown URI gives null, and subscribers still receive the event with a null
@@ -340,7 +340,7 @@ namespace MediaEngine.Model
 
             if (this._onParticipantRemoved != null)
             {
-                this._onParticipantRemoved(callParentObject, participant);
+                this._onParticipantRemoved(conference, participant);
             }
 
             return true;
