@@ -57,8 +57,7 @@ namespace MediaEngine.Model
                                                          {
                                                              // Passes the engine's normalized string through
                                                              // unchanged; no local validation is done.
-                                                             var normalizeDialString = ((MediaEngine.Model.MicrosoftUCExtensionsMethods.NormalizeDialStringReply)reply).NormalizeDialString;
-                                                             var result = normalizeDialString;
+                                                             var result = ((MediaEngine.Model.MicrosoftUCExtensionsMethods.NormalizeDialStringReply)reply).NormalizeDialString;
                                                              if (onSuccess != null)
                                                                  onSuccess(this, result);
                                                          }, onError);
@@ -75,8 +74,7 @@ namespace MediaEngine.Model
                                                          {
                                                              // The result comes entirely from the engine; nothing
                                                              // here checks the dial string.
-                                                             var isEmergencyDialString = ((MediaEngine.Model.MicrosoftUCExtensionsMethods.IsEmergencyDialStringReply)reply).IsEmergencyDialString;
-                                                             var result = isEmergencyDialString;
+                                                             var result = ((MediaEngine.Model.MicrosoftUCExtensionsMethods.IsEmergencyDialStringReply)reply).IsEmergencyDialString;
                                                              if (onSuccess != null)
                                                                  onSuccess(this, result);
                                                          }, onError);
