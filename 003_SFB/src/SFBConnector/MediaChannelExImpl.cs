@@ -366,7 +366,7 @@ namespace SFBConnector
             MetricsDataPoints = null;
         }
 
-        public void GetQoeXmlMediaLine(out string pbstrQoeXmlQoeXmlMediaLine)
+        public void GetQoeXmlMediaLine(out string pbstrQoeXmlMediaLine)
         {
             logger.MethodEnter();
 
@@ -381,15 +381,15 @@ namespace SFBConnector
             if (this.MediaType == MM_EX_EXTENDED_MEDIA_TYPE.MM_EX_EMT_AUDIO)
             {
                 // mediaCall is not null-checked here, so calling this before SetMediaCall throws.
-                pbstrQoeXmlQoeXmlMediaLine = mediaCall.QoeXmlAudioMediaLine;
+                pbstrQoeXmlMediaLine = mediaCall.QoeXmlAudioMediaLine;
             }
             else if (this.MediaType == MM_EX_EXTENDED_MEDIA_TYPE.MM_EX_EMT_MAINVIDEO)
             {
-                pbstrQoeXmlQoeXmlMediaLine = mediaCall.QoeXmlVideoMediaLine;
+                pbstrQoeXmlMediaLine = mediaCall.QoeXmlVideoMediaLine;
             }
             else
             {
-                pbstrQoeXmlQoeXmlMediaLine = "";
+                pbstrQoeXmlMediaLine = "";
             }
         }
 

@@ -21,10 +21,10 @@ namespace SFBConnector
         private IMediaCollectionEx _receiveBandwithLimits;
         private IMediaCollectionEx _sendBandwidthLimits;
 
-        private MM_EX_BANDWIDTH_MANAGEMENT_POLICY m_bmw_policy;
+        private MM_EX_BANDWIDTH_MANAGEMENT_POLICY _bandwidthMgmtPolicy;
 
         public MM_EX_SECURITY_MODE SecurityMode { get; set; }
-        public MM_EX_BANDWIDTH_MANAGEMENT_POLICY BandwidthMgmtPolicy { get { return m_bmw_policy; } set { m_bmw_policy = value; } }
+        public MM_EX_BANDWIDTH_MANAGEMENT_POLICY BandwidthMgmtPolicy { get { return _bandwidthMgmtPolicy; } set { _bandwidthMgmtPolicy = value; } }
         public IMediaCollectionEx PortRanges
         {
             get { return _portRanges; }
