@@ -66,16 +66,14 @@ namespace SFBConnector
             // info; any other type leaves the info null.
             if (modelDevice.Type == Dv.DVDeviceType.DVDT_AudioCapture || modelDevice.Type == Dv.DVDeviceType.DVDT_AudioRender)
             {
-                MediaAudioDeviceInfoExImpl deviceInfo = new MediaAudioDeviceInfoExImpl(modelDevice);
-                MediaDeviceInfoEx = deviceInfo;
+                MediaDeviceInfoEx = new MediaAudioDeviceInfoExImpl(modelDevice);
                 // Must run after the info is assigned, because the volume callback writes into it.
                 UpdateVolume();
                 return;
             }
             if (modelDevice.Type == Dv.DVDeviceType.DVDT_VideoCapture)
             {
-                MediaVideoDeviceInfoExImpl deviceInfo = new MediaVideoDeviceInfoExImpl(modelDevice);
-                MediaDeviceInfoEx = deviceInfo;
+                MediaDeviceInfoEx = new MediaVideoDeviceInfoExImpl(modelDevice);
             }
         }
         #endregion
@@ -97,7 +95,7 @@ namespace SFBConnector
             pvPropertyValue = null;
             if (enPropertyId == MM_EX_DEVICE_PROPERTY.MM_EX_DEVICE_PROPERTY_INFO)
             {
-                pvPropertyValue = (object)MediaDeviceInfoEx;
+                pvPropertyValue = MediaDeviceInfoEx;
                 return;
             }
 
@@ -105,7 +103,7 @@ namespace SFBConnector
             {
                 if (!(_mediaDeviceInfoExImpl is MediaAudioDeviceInfoExImpl))
                     return;
-                pvPropertyValue = (object)(_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).Volume;
+                pvPropertyValue = (_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).Volume;
                 return;
             }
 
@@ -113,7 +111,7 @@ namespace SFBConnector
             {
                 if (!(_mediaDeviceInfoExImpl is MediaAudioDeviceInfoExImpl))
                     return;
-                pvPropertyValue = (object)(_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).DefaultAudioDevice;
+                pvPropertyValue = (_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).DefaultAudioDevice;
                 return;
             }
 
@@ -121,7 +119,7 @@ namespace SFBConnector
             {
                 if (!(_mediaDeviceInfoExImpl is MediaAudioDeviceInfoExImpl))
                     return;
-                pvPropertyValue = (object)(_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).DefaultCommunicationDevice;
+                pvPropertyValue = (_mediaDeviceInfoExImpl as MediaAudioDeviceInfoExImpl).DefaultCommunicationDevice;
                 return;
             }
             // Location raises the Win32 not-supported HRESULT so COM callers see a standard error
@@ -233,7 +231,7 @@ namespace SFBConnector
                     {
                         MediaHidDeviceExImpl mediaHidDeviceEx = new MediaHidDeviceExImpl(mediaPlatform, hid);
                         MediaHidDeviceExImpl.mediaHidDeviceExImpls.Add(hid.CompositeIdentifier, mediaHidDeviceEx);
-                        ppMediaHidDevice = (IMediaHidDeviceEx)mediaHidDeviceEx;
+                        ppMediaHidDevice = mediaHidDeviceEx;
                         logger.Debug(String.Format("MediaHidDevice created, Name: {0} ID: {1}", hid.CompositeDeviceName, hid.CompositeIdentifier));
                         break;
                     }

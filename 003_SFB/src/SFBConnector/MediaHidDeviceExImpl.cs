@@ -466,7 +466,7 @@ namespace SFBConnector
             }
 
             if (field != (MediaEngine.Model.DVDisplayFieldSupportIndex)(-1))
-                hidControl.SetLCDText(field, bstrTextValue.ToString(), null, null);
+                hidControl.SetLCDText(field, bstrTextValue, null, null);
 
             logger.MethodExit();   
         }
