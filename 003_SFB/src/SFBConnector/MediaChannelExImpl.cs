@@ -541,12 +541,12 @@ namespace SFBConnector
                                     {
                                         if (this.OnSetProperty != null)
                                         {
-                                            this.OnSetProperty(this, enPropertyId, enDirection, vPropertyValue, unchecked((int)0x8007139F), pOperationContext);
+                                            this.OnSetProperty(this, enPropertyId, enDirection, vPropertyValue, COMErrorCodes.E_MM_INVALIDSTATE, pOperationContext);
                                         }
                                     });
                                 // Always throw an exception so the endpoint doesn't mute a channel evn if MediaEngine fails
                                 // to do so.
-                                throw new COMException("", unchecked((int)0x8000000A));
+                                throw new COMException("", COMErrorCodes.E_MM_PENDING);
                             }
                         }
                         else if (enDirection == MM_EX_MEDIA_DIRECTION.MM_EX_MD_RENDER)
@@ -566,12 +566,12 @@ namespace SFBConnector
                                     {
                                         if (this.OnSetProperty != null)
                                         {
-                                            this.OnSetProperty(this, enPropertyId, enDirection, vPropertyValue, unchecked((int)0x8007139F), pOperationContext);
+                                            this.OnSetProperty(this, enPropertyId, enDirection, vPropertyValue, COMErrorCodes.E_MM_INVALIDSTATE, pOperationContext);
                                         }
                                     });
                                 // Always throw an exception so the endpoint doesn't mute a channel evn if MediaEngine fails
                                 // to do so.
-                                throw new COMException("", unchecked((int)0x8000000A));
+                                throw new COMException("", COMErrorCodes.E_MM_PENDING);
                             }
                         }
                     }

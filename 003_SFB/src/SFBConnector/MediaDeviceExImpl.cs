@@ -128,7 +128,7 @@ namespace SFBConnector
             {
                 pvPropertyValue = null;
                 // throw HRESULT_FROM_WIN32(ERROR_NOT_SUPPORTED)
-                throw new System.Runtime.InteropServices.COMException("", unchecked((int)0x80070032));
+                throw new System.Runtime.InteropServices.COMException("", COMErrorCodes.E_MM_NOTSUPPORTED);
             }
 
             // Any other property id throws.
