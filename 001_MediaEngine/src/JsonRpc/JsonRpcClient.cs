@@ -213,8 +213,8 @@ namespace MediaEngine.JsonRpc
                                 done = !JsonRpcPipeFraming.ReadTo(pipe, ms);
                             else do
                             {
-                                byte[] data0 = new byte[1024];
-                                int count = pipe.Read(data0, 0, data0.Length);
+                                byte[] buffer = new byte[1024];
+                                int count = pipe.Read(buffer, 0, buffer.Length);
                                 // Zero bytes means the server closed the pipe; the loop ends and
                                 // the client reconnects.
                                 if (count <= 0)
@@ -222,7 +222,7 @@ namespace MediaEngine.JsonRpc
                                     done = true;
                                     break;
                                 }
-                                ms.Write(data0, 0, count);
+                                ms.Write(buffer, 0, count);
                             } while (!pipe.IsMessageComplete);
                         }
                         catch (Exception e)

@@ -478,21 +478,21 @@ namespace MediaEngine.RMEP
 
             // figure out how much space we need to convert the first first bytes into chars
             int charCount = 0;
-            int removeCount = decodeLen;
+            int remainingBytes = decodeLen;
             for (int i = 0; i < incomingData.Count; i++)
             {
                 byte[] data = incomingData[i];
                 // The count is exact only when decodeLen lies within the available chunks;
                 // otherwise fewer chars are produced than allocated.
-                if (removeCount <= data.Length)
+                if (remainingBytes <= data.Length)
                 {
-                    charCount += decoder.GetCharCount(data, 0, removeCount, true);
+                    charCount += decoder.GetCharCount(data, 0, remainingBytes, true);
                     break;
                 }
                 else
                 {
                     charCount += decoder.GetCharCount(data, 0, data.Length, false);
-                    removeCount -= (int)data.Length;
+                    remainingBytes -= (int)data.Length;
                 }
             }
 

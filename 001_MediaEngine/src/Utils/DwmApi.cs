@@ -27,12 +27,12 @@ namespace MediaEngine.Utils
 			int isCloaked = 0;
 			// The size passed must match the int being filled, here 4 bytes; a mismatched size
 			// makes the call fail with an error HRESULT.
-			int succeeded = DwmGetWindowAttribute(hwnd, DwmWindowAttribute.DWMWA_CLOAKED, ref isCloaked,
+			int hresult = DwmGetWindowAttribute(hwnd, DwmWindowAttribute.DWMWA_CLOAKED, ref isCloaked,
 				Marshal.SizeOf((object)isCloaked));
 
 			// Zero is S_OK; any failing HRESULT, such as an invalid handle or an unsupported
 			// attribute, yields false, so false means either not cloaked or unknown.
-			return (succeeded == 0) && (isCloaked != 0);
+			return (hresult == 0) && (isCloaked != 0);
 		}
 	}
 }

@@ -232,7 +232,7 @@ namespace MediaEngine.Utils
 		/// </summary>
 		[DllImport("user32.dll", SetLastError = true)]
 		public static extern IntPtr SetWinEventHook(WinEventType eventMin, WinEventType eventMax, 
-			IntPtr hmodWinEventProc, WinEventDelegate winEventProc, uint processIs, uint threadId, 
+			IntPtr hmodWinEventProc, WinEventDelegate winEventProc, uint processId, uint threadId, 
 			WinEventHookFlags flags);
 
 		/// <summary>

@@ -62,11 +62,11 @@ namespace MediaEngine.WindowTracking
                         // client terminated window. don't retry
                         return;
                     }
-                    TimeSpan timeout = new TimeSpan(0, 0, 0, 0, 500);
-                    logger.Debug("SetPreviewWindowHandleEx error. Retry in " + timeout);
+                    TimeSpan delay = new TimeSpan(0, 0, 0, 0, 500);
+                    logger.Debug("SetPreviewWindowHandleEx error. Retry in " + delay);
 
                     // Retry on Failure in half a second. 
-                    System.Windows.Threading.DispatcherTimer timer = MediaEngine.Utils.CallDispatcher.Default.CreateTimer( timeout );
+                    System.Windows.Threading.DispatcherTimer timer = MediaEngine.Utils.CallDispatcher.Default.CreateTimer( delay );
                     // The timer fires only once. Each failure creates its own timer and stops it
                     // on the first tick, so retries keep going every 500 ms until a call succeeds.
                     timer.Tick += new EventHandler((source, args) =>

@@ -260,7 +260,7 @@ namespace MediaEngine.WindowTracking
         private string GetVisibleRegionData(RECT window)
         {
             IntPtr region = IntPtr.Zero;
-            IntPtr other = Gdi32Api.CreateRectRgn(0, 0, 0, 0);
+            IntPtr windowRegion = Gdi32Api.CreateRectRgn(0, 0, 0, 0);
             try
             {
                 IntPtr topLevel = User32Api.GetAncestor(videoWindowHWND, GetAncestorFlags.GA_ROOT);
@@ -287,10 +287,10 @@ namespace MediaEngine.WindowTracking
                 region = Gdi32Api.CreateRectRgnIndirect(ref visible);
 
                 // A window region is relative to the window's upper-left corner.
-                if (User32Api.GetWindowRgn(videoWindowHWND, other) != RegionFlags.Error)
+                if (User32Api.GetWindowRgn(videoWindowHWND, windowRegion) != RegionFlags.Error)
                 {
-                    Gdi32Api.OffsetRgn(other, window.Left, window.Top);
-                    Gdi32Api.CombineRgn(region, region, other, CombineRgnMode.And);
+                    Gdi32Api.OffsetRgn(windowRegion, window.Left, window.Top);
+                    Gdi32Api.CombineRgn(region, region, windowRegion, CombineRgnMode.And);
                 }
 
                 if (clippingMode == ClippingMode.All && !seamlessMode && !User32Api.IsRectEmpty(ref visible))
@@ -316,7 +316,7 @@ namespace MediaEngine.WindowTracking
             {
                 if (region != IntPtr.Zero)
                     Gdi32Api.DeleteObject(region);
-                Gdi32Api.DeleteObject(other);
+                Gdi32Api.DeleteObject(windowRegion);
             }
         }
 
