@@ -123,8 +123,7 @@ namespace MediaEngine.RMEP
             foreach (FieldInfo info in data.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type fieldType = info.FieldType;
-                var fieldtm = data;
-                var fieldContent = info.GetValue(fieldtm);
+                var fieldContent = info.GetValue(data);
                 if (fieldContent == null)
                     sb.Append(prefix).Append(info.Name).Append(" = <null>\n");
                 else
@@ -391,7 +390,7 @@ namespace MediaEngine.RMEP
         {
             int totalBytes = 0;
             foreach (byte[] data in incomingData)
-                totalBytes += (int)data.Length;
+                totalBytes += data.Length;
             return totalBytes;
         }
 
@@ -425,12 +424,12 @@ namespace MediaEngine.RMEP
                 if (removeCount >= data.Length)
                 {
                     incomingData.RemoveAt(0);
-                    removeCount -= (int)data.Length;
+                    removeCount -= data.Length;
                 }
                 else
                 {
                     byte[] data2 = new byte[data.Length - removeCount];
-                    Buffer.BlockCopy(data, (int)removeCount, data2, 0, data2.Length);
+                    Buffer.BlockCopy(data, removeCount, data2, 0, data2.Length);
                     incomingData[0] = data2;
                     removeCount = 0;
                 }
@@ -492,7 +491,7 @@ namespace MediaEngine.RMEP
                 else
                 {
                     charCount += decoder.GetCharCount(data, 0, data.Length, false);
-                    remainingBytes -= (int)data.Length;
+                    remainingBytes -= data.Length;
                 }
             }
 
@@ -506,13 +505,13 @@ namespace MediaEngine.RMEP
                 // calls, because flush is false until the last chunk.
                 if (decodeLen <= data.Length)
                 {
-                    decoder.GetChars(data, 0, (int)decodeLen, chars, charCount, true);
+                    decoder.GetChars(data, 0, decodeLen, chars, charCount, true);
                     break;
                 }
                 else
                 {
-                    charCount += decoder.GetChars(data, 0, (int)data.Length, chars, charCount, false);
-                    decodeLen -= (int)data.Length;
+                    charCount += decoder.GetChars(data, 0, data.Length, chars, charCount, false);
+                    decodeLen -= data.Length;
                 }
             }
             return new string(chars);
@@ -632,14 +631,14 @@ namespace MediaEngine.RMEP
                     // A malformed header is dropped but false is still returned, so callers cannot
                     // tell "need more data" from "discarded"; calling again resumes with the
                     // following bytes.
-                    RemoveLeadingBytes(incomingData, (int)messageHeaderLen);
+                    RemoveLeadingBytes(incomingData, messageHeaderLen);
                     return false;
                 }
             }
             catch (DecoderFallbackException ex)
             {
                 loggerIn.Error("Error scanning RMEP message header", ex);
-                RemoveLeadingBytes(incomingData, (int)messageHeaderLen);
+                RemoveLeadingBytes(incomingData, messageHeaderLen);
                 return false;
             }
 
@@ -658,7 +657,7 @@ namespace MediaEngine.RMEP
                 payloadType = currentRegistry[msgId];
 
             // skip over the header in the incoming data
-            RemoveLeadingBytes(incomingData, (int)messageHeaderLen);
+            RemoveLeadingBytes(incomingData, messageHeaderLen);
 
             // decode and parse the payload
             if (payloadLen > 0)
@@ -666,7 +665,7 @@ namespace MediaEngine.RMEP
                 try
                 {
                     // decode the payload
-                    string payloadString = DecodeChars(incomingData, (int)payloadLen);
+                    string payloadString = DecodeChars(incomingData, payloadLen);
 
                     // Missing members are logged and marked handled, so unknown JSON fields do not
                     // throw and the remaining fields are still filled.
@@ -688,7 +687,7 @@ namespace MediaEngine.RMEP
                         loggerIn.Debug("RMEP <-- " + messageHeader + (payloadType != null ? DebugToString(payload, "    ") : payloadString));
 
                     // skip over the payload in the incoming data
-                    RemoveLeadingBytes(incomingData, (int)payloadLen);
+                    RemoveLeadingBytes(incomingData, payloadLen);
                     return true;
                 }
                 catch (DecoderFallbackException ex)
@@ -696,7 +695,7 @@ namespace MediaEngine.RMEP
                     loggerIn.Error("Error scanning RMEP message payload", ex);
                     // On a decode error the payload bytes are dropped, so the stream stays aligned
                     // to the next header.
-                    RemoveLeadingBytes(incomingData, (int)payloadLen);
+                    RemoveLeadingBytes(incomingData, payloadLen);
                     return false;
                 }
             }

@@ -71,21 +71,21 @@ namespace MediaEngine.Utils
             this.videoTotalSending = video != null ? video.TotalSending : null;
         }
 
-        private ulong TotalReceivedPackets { get { return (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.Packets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.Packets : 0)); } }
-        private ulong TotalSentPackets { get { return (ulong)((this.audioTotalSending != null ? this.audioTotalSending.Packets : 0) + (this.videoTotalSending != null ? this.videoTotalSending.Packets : 0)); } }
+        private ulong TotalReceivedPackets { get { return (this.audioTotalReceiving != null ? this.audioTotalReceiving.Packets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.Packets : 0); } }
+        private ulong TotalSentPackets { get { return (this.audioTotalSending != null ? this.audioTotalSending.Packets : 0) + (this.videoTotalSending != null ? this.videoTotalSending.Packets : 0); } }
         /// <summary>
         /// Returns 0 unless both the received and lost counts are nonzero; for example 10 lost and
         /// 190 received over both streams gives 0.05.
         /// </summary>
         public double ReceivePacketLoss { get { return this.TotalReceivedPackets > 0 && this.ReceivePacketsLost > 0 ? (this.ReceivePacketsLost * 1.0) / (this.ReceivePacketsLost + this.TotalReceivedPackets) : 0; } }
         public double SendPacketLoss { get { return this.TotalSentPackets > 0 && this.SendPacketsLost > 0 ? (this.SendPacketsLost * 1.0) / (this.SendPacketsLost + this.TotalSentPackets) : 0; } }
-        public ulong ReceivePacketsLost { get { return (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.LostPackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.LostPackets : 0)); } }
-        public ulong SendPacketsLost { get { return (ulong)((this.audioTotalSending != null ? this.audioTotalSending.LostPackets : 0) + (this.videoTotalSending != null ? this.videoTotalSending.LostPackets : 0)); } }
+        public ulong ReceivePacketsLost { get { return (this.audioTotalReceiving != null ? this.audioTotalReceiving.LostPackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.LostPackets : 0); } }
+        public ulong SendPacketsLost { get { return (this.audioTotalSending != null ? this.audioTotalSending.LostPackets : 0) + (this.videoTotalSending != null ? this.videoTotalSending.LostPackets : 0); } }
         public double PacketsLate
         {
             get
             {
-                ulong packets = (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.LatePackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.LatePackets : 0));
+                ulong packets = (this.audioTotalReceiving != null ? this.audioTotalReceiving.LatePackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.LatePackets : 0);
                 return this.TotalReceivedPackets > 0 ? (packets * 1.0) / this.TotalReceivedPackets : 0;
             }
         }
@@ -93,7 +93,7 @@ namespace MediaEngine.Utils
         {
             get
             {
-                ulong packets = (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.DroppedPackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.DroppedPackets : 0));
+                ulong packets = (this.audioTotalReceiving != null ? this.audioTotalReceiving.DroppedPackets : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.DroppedPackets : 0);
                 return this.TotalReceivedPackets > 0 ? (packets * 1.0) / this.TotalReceivedPackets : 0;
             }
         }
@@ -101,8 +101,8 @@ namespace MediaEngine.Utils
         {
             get
             {
-                ulong frames = (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.Frames : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.Frames : 0));
-                ulong skipped = (ulong)((this.audioTotalReceiving != null ? this.audioTotalReceiving.SkippedFrames : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.SkippedFrames : 0));
+                ulong frames = (this.audioTotalReceiving != null ? this.audioTotalReceiving.Frames : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.Frames : 0);
+                ulong skipped = (this.audioTotalReceiving != null ? this.audioTotalReceiving.SkippedFrames : 0) + (this.videoTotalReceiving != null ? this.videoTotalReceiving.SkippedFrames : 0);
                 return frames > 0 ? (skipped * 1.0) / frames : 0;
             }
         }

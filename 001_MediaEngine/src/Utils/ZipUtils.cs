@@ -45,10 +45,9 @@ namespace MediaEngine.Utils
 				zipPackage.DeletePart(uri);
 			}
 			// The content type is left empty and every entry uses normal compression.
-			PackagePart entry = zipPackage.CreatePart(uri,
+			return zipPackage.CreatePart(uri,
 				"", 
 				CompressionOption.Normal);
-            return entry;
 		}
 
         /// <summary>

@@ -236,7 +236,6 @@ namespace MediaEngine.WMI
                 // rather than revoked twice.
                 if (calls.ContainsKey(call.CallID))
                 {
-                    Obrotro_HDXRTConnector_Call wmiCall = calls[call.CallID];
                     calls.Remove(call.CallID);
                     SendRequest("RevokeCall", call.CallID, JsonRpcClient.UniqueRequestId);
                 }
