@@ -31,10 +31,10 @@ namespace MediaEngine.Tests
         public RunningService()
         {
             string dir = StandInEngine.TestDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "002_MediaEngineNetService")))
+            while (!Directory.Exists(Path.Combine(dir, "MediaEngineNetService")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             string configuration = new DirectoryInfo(StandInEngine.TestDirectory).Parent.Name;
-            string exe = Path.Combine(dir, "002_MediaEngineNetService", "bin", configuration, "net48", "MediaEngineNetService.exe");
+            string exe = Path.Combine(dir, "MediaEngineNetService", "bin", configuration, "net48", "MediaEngineNetService.exe");
             Directory.CreateDirectory(folder);
             var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(folder, "lock") + " \"" + exe + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
