@@ -135,42 +135,42 @@ namespace MediaEngine.Utils
                         // Process each object in the audiotranscoder output
                         try
                         {
-                        while (reader.Read())
-                        {
-                            var t = serializer.Deserialize(reader);
-                            if (t is MediaEngine.Model.MediaSourceMethods.StreamingMetadata)
+                            while (reader.Read())
                             {
-                                MediaEngine.Model.MediaSourceMethods.StreamingMetadata metaData = (MediaEngine.Model.MediaSourceMethods.StreamingMetadata)t;
-
-                                // AudioFiles on playback needs to be called on a CallDispatcher thread
-                                CallDispatcher.Default.AsyncInvoke(delegate()
+                                var t = serializer.Deserialize(reader);
+                                if (t is MediaEngine.Model.MediaSourceMethods.StreamingMetadata)
                                 {
-                                    result.StreamingMetadata(metaData.codec, metaData.frameDuration, null, null);
-                                });
-                            }
-                            else if (t is MediaEngine.Model.MediaSourceMethods.StreamingFrame)
-                            {
-                                MediaEngine.Model.MediaSourceMethods.StreamingFrame frameData = (MediaEngine.Model.MediaSourceMethods.StreamingFrame)t;
+                                    MediaEngine.Model.MediaSourceMethods.StreamingMetadata metaData = (MediaEngine.Model.MediaSourceMethods.StreamingMetadata)t;
 
-                                // AudioFiles on playback needs to be called on a CallDispatcher thread
-                                CallDispatcher.Default.AsyncInvoke(delegate()
+                                    // AudioFiles on playback needs to be called on a CallDispatcher thread
+                                    CallDispatcher.Default.AsyncInvoke(delegate()
+                                    {
+                                        result.StreamingMetadata(metaData.codec, metaData.frameDuration, null, null);
+                                    });
+                                }
+                                else if (t is MediaEngine.Model.MediaSourceMethods.StreamingFrame)
                                 {
-                                    result.StreamingFrame(frameData.length, frameData.payload, frameData.frameTime, frameData.frameCreationTime, null, null);
-                                });
-                                // Sleeping half a frame (30 ms at 60 ms frames) paces the reads,
-                                // so frames are queued roughly twice as fast as they play.
-                                Thread.Sleep(frameDuration / 2);
-                            }
-                            else if (t is MediaEngine.Model.MediaSourceMethods.StreamingEnd)
-                            {
+                                    MediaEngine.Model.MediaSourceMethods.StreamingFrame frameData = (MediaEngine.Model.MediaSourceMethods.StreamingFrame)t;
 
-                                // AudioFiles on playback needs to be called on a CallDispatcher thread
-                                CallDispatcher.Default.AsyncInvoke(delegate()
+                                    // AudioFiles on playback needs to be called on a CallDispatcher thread
+                                    CallDispatcher.Default.AsyncInvoke(delegate()
+                                    {
+                                        result.StreamingFrame(frameData.length, frameData.payload, frameData.frameTime, frameData.frameCreationTime, null, null);
+                                    });
+                                    // Sleeping half a frame (30 ms at 60 ms frames) paces the reads,
+                                    // so frames are queued roughly twice as fast as they play.
+                                    Thread.Sleep(frameDuration / 2);
+                                }
+                                else if (t is MediaEngine.Model.MediaSourceMethods.StreamingEnd)
                                 {
-                                    result.StreamingEnd(null, null);
-                                });
+
+                                    // AudioFiles on playback needs to be called on a CallDispatcher thread
+                                    CallDispatcher.Default.AsyncInvoke(delegate()
+                                    {
+                                        result.StreamingEnd(null, null);
+                                    });
+                                }
                             }
-                        }
                         }
                         catch (Exception ex)
                         {
