@@ -60,12 +60,12 @@ namespace MediaEngine.Tests
             }
         }
 
-        static IEnumerable<MediaPlayback> Playbacks
+        internal static IEnumerable<MediaPlayback> Playbacks
         {
             get { return MediaEngineLibrary.Instance.Endpoint.MediaPlaybackManager.AsReadOnlyMap().Values; }
         }
 
-        static IEnumerable<MediaSource> Sources
+        internal static IEnumerable<MediaSource> Sources
         {
             get { return MediaEngineLibrary.Instance.Endpoint.MediaSourceManager.AsReadOnlyMap().Values; }
         }
@@ -283,10 +283,9 @@ namespace MediaEngine.Tests
                     object lost = Com.Out(platform, "CreateSoundPlayback", Com.E("MM_EX_DTMF1_SOUND"), missing, false);
                     Com.Call(lost, "Play");
                     Com.Call(Com.Out(platform, "CreateSoundPlayback", Com.E("MM_EX_DTMF2_SOUND"), wav, false), "Play");
-                    var engine = MediaEngineLibrary.Instance.Endpoint;
-                    Wait.Until(() => engine.MediaSourceManager.AsReadOnlyMap().Values.Any(s => s.FileName == wav && s.Complete));
-                    Assert.Equal(new[] { wav }, engine.MediaSourceManager.AsReadOnlyMap().Values.Select(s => s.FileName));
-                    Assert.Single(engine.MediaPlaybackManager.AsReadOnlyMap());
+                    Wait.Until(() => SfbPlaybackTests.Sources.Any(s => s.FileName == wav && s.Complete));
+                    Assert.Equal(new[] { wav }, SfbPlaybackTests.Sources.Select(s => s.FileName));
+                    Assert.Single(SfbPlaybackTests.Playbacks);
                     var active = (System.Collections.IEnumerable)lost.GetType().GetField("activeInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                     Assert.DoesNotContain(lost, active.Cast<object>());
                 }
