@@ -132,11 +132,13 @@ namespace MediaEngine.Tests
         }
 
         /// <summary>
-        /// The ringing call's ringback goes on while remote audio comes; once the call failed,
-        /// remote audio stops it.
+        /// The ringing call's ringback goes on while remote audio comes; once the call is answered
+        /// or failed, remote audio stops it.
         /// </summary>
-        [Fact]
-        public void RingbackStopsWhenRemoteAudioArrivesAfterTheCallFailed()
+        [Theory]
+        [InlineData("DVMCOAS_Established")]
+        [InlineData("DVMCOAS_Failed")]
+        public void RingbackStopsWhenRemoteAudioArrivesAfterTheCallIsAnsweredOrFailed(string state)
         {
             string wav = Wave(1000);
             using (SfbCall c = new SfbCall())
@@ -156,8 +158,8 @@ namespace MediaEngine.Tests
 
                     string remoteAudio = "{\"call_CallID\":\"" + c.Id + "\",\"csrcList\":\"ssrc:1234\",\"timeStamp\":\"60\"}";
                     c.Sfb.Engine.Notify("IMediaCallEvents_OnAudioContributingSourcesChanged", remoteAudio);
-                    c.EngineState("DVMCOAS_Failed");
-                    Wait.Until(() => c.EngineCall.OfferAnswerState == DVMediaCallOfferAnswerState.DVMCOAS_Failed);
+                    c.EngineState(state);
+                    Wait.Until(() => c.EngineCall.OfferAnswerState.ToString() == state);
                     Assert.False(helper.RingbackDisabled);
                     c.Sfb.Engine.Notify("IMediaCallEvents_OnAudioContributingSourcesChanged", remoteAudio);
                     Wait.Until(() => Playbacks.Count() == 0);

@@ -450,7 +450,7 @@ namespace SFBConnector
         /// <summary>
         /// A sound the client plays (IMediaPlatformEx has no slot for it): ringing sounds on the
         /// ringing device, the others on the audio output. A ringback goes to the ringing call's
-        /// helper, which stops it when remote audio arrives after the call failed or ended.
+        /// helper, which stops it when remote audio arrives after the call was answered, failed or ended.
         /// </summary>
         public void CreateSoundPlayback(MM_EX_FEEDBACK_SOUND eFeedbackSound, string bstrFilename, bool fLoop, out IMediaSoundPlaybackEx ppSoundPlayback)
         {

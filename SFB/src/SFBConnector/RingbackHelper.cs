@@ -56,8 +56,8 @@ namespace SFBConnector
 
         
         /// <summary>
-        /// Once an established state is seen, every later state is ignored for this instance, so a
-        /// drop after establishment never requests a stop.
+        /// Once an established state is seen, every later state is ignored for this instance; the
+        /// stop requested at establishment stays.
         /// </summary>
         internal void OnCallState(MediaCall caller, DVMediaCallOfferAnswerState OfferAnswerState)
         {
@@ -72,9 +72,8 @@ namespace SFBConnector
                 case DVMediaCallOfferAnswerState.DVMCOAS_EstablishedICEInProgress:
                 case DVMediaCallOfferAnswerState.DVMCOAS_EstablishedICEReinviteNeeded:
 
-                    // Clears any stop requested by an earlier error or drop, so remote audio after
-                    // establishment never stops the ringback.
-                    this.stopRingback = false;
+                    // The call is answered, so remote audio from now on stops the ringback.
+                    this.stopRingback = true;
                     wasEstablished = true;
 
                     //If this is the current ringback instance, clear it
@@ -124,9 +123,9 @@ namespace SFBConnector
 
         #region private method
         /// <summary>
-        /// Stops and shuts down playback only after an error or drop state has set stopRingback and
-        /// a playback object exists; otherwise it does nothing. Once it runs, RingbackDisabled
-        /// stays true, because nothing here sets it back to false.
+        /// Stops and shuts down playback only after an established, error or drop state has set
+        /// stopRingback and a playback object exists; otherwise it does nothing. Once it runs,
+        /// RingbackDisabled stays true, because nothing here sets it back to false.
         /// </summary>
         void StopRingback()
         {
